@@ -965,11 +965,11 @@ namespace Reporting
                 // time the check page is opened. The returned list is what the preview and column
                 // pages pass to GetFilteredData, so edits to parameters appear only after
                 // returning to this page.
-                lstControls = UrHelper.CreateParamControl("", pnParam, grParam.DataSource as DataTable, null);
+                lstControls = InternalUtils.CreateParamControl("", pnParam, grParam.DataSource as DataTable);
             }
             else if (tabMain.SelectedPage == pageCacCot)
             {
-                DataSet ds = UrHelper.GetFilteredData(lstControls, txtSql.Text, null);
+                DataSet ds = InternalUtils.GetFilteredData("", lstControls, txtSql.Text);
                 // When the query returns nothing, the existing column settings are left untouched.
                 if (ds == null || ds.Tables.Count == 0) return;
                 DataTable dt = grColumns.DataSource as DataTable;
@@ -1044,7 +1044,7 @@ namespace Reporting
 
         private void lblGetData_LinkClicked(object sender, LinkLabelLinkClickedEventArgs e)
         {
-            DataSet ds = UrHelper.GetFilteredData(lstControls, txtSql.Text, null);
+            DataSet ds = InternalUtils.GetFilteredData("", lstControls, txtSql.Text);
             if (ds == null) return;
             grPreview.DataSource = ds.Tables[0];
             DataTable dt = grColumns.DataSource as DataTable;

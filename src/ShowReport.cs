@@ -6,7 +6,6 @@ using No1Lib.Db;
 using No1Lib.MiscControl;
 using No1Lib.Sys;
 using No1Lib.Utils;
-using Aspose.Cells;
 
 namespace Reporting
 {
