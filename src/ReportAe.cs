@@ -610,10 +610,10 @@ namespace Reporting
 
         private void tabMain_SelectedIndexChanged(object sender, EventArgs e)
         {
-            if (tabMain.SelectedIndex == 1)
+            if (tabMain.SelectedTab == tabPage2)
             {
-                // The parameter input controls are rebuilt from the current grid each time this
-                // tab index is selected. lstControls stays null until then.
+                // The parameter input controls are rebuilt from the current grid each time the
+                // test page is selected. lstControls stays null until then.
                 lstControls = InternalUtils.CreateParamControl("", pnParam, grParam.DataSource as DataTable);
             }
         }

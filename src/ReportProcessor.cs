@@ -88,11 +88,13 @@ namespace Reporting
             else if (showDesigner)
             {
                 // The designer page gets the table, field and id so it can tell which record the
-                // template belongs to.
+                // template belongs to, and the DataSet for its preview; a template from a file is
+                // saved back to that file.
                 ReportDesignerByField reportDesignerByField = InternalUtils.MainForm.CreatePage<ReportDesignerByField>(caption);
                 if (reportDesignerByField != null)
                 {
                     reportDesignerByField.SetData(rpt, TableName, Field, id, ds);
+                    if (fileName.Length > 0) reportDesignerByField.SetData(rpt, fileName);
                 }
             }
             else

@@ -43,7 +43,7 @@ namespace Reporting
             tvReport.tvMain.DoubleClick += new EventHandler(tvMain_DoubleClick);
             tvDetail.tvMain.DoubleClick += new EventHandler(tvMain_DoubleClick);
             // Gán menu
-            for (int i = 1; i < 12; i++)
+            for (int i = 1; i <= 12; i++)
             {
                 ToolStripMenuItem itm = new ToolStripMenuItem("Tháng " + i.ToString());
                 itm.Tag = i;
@@ -117,6 +117,22 @@ namespace Reporting
 
         private void LoadLastParam()
         {
+            // Data\Report.dat is read once; each input whose name has a saved value starts from it.
+            try
+            {
+                if (firstLoad)
+                {
+                    firstLoad = false;
+                    dtSave.ReadXml(Application.StartupPath + @"\Data\Report.dat");
+                }
+                foreach (var row in lstControls.Keys)
+                {
+                    var dr = dtSave.Select("Name='" + row["Name"].ToString().Replace("'", "''") + "'");
+                    if (dr.Length > 0 && dr[0]["Value"] != DBNull.Value) lstControls[row].EditValue = dr[0]["Value"];
+                }
+            }
+            catch
+            { }
         }
 
         private void LoadReport(string ID)
