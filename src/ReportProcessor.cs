@@ -437,7 +437,7 @@ namespace Reporting
                     headerTableObject.Rows[0][colindex].Border.Color = Color.LightGray;
                     ((TableCell)headerTableObject.Rows[0][colindex]).HorzAlign = HorzAlign.Center;
                     ((TableCell)headerTableObject.Rows[0][colindex]).VertAlign = VertAlign.Center;
-                    ((TableCell)headerTableObject.Rows[0][colindex]).Font = new Font(((TableCell)headerTableObject.Rows[0][i]).Font,
+                    ((TableCell)headerTableObject.Rows[0][colindex]).Font = new Font(((TableCell)headerTableObject.Rows[0][colindex]).Font,
                                                            FontStyle.Bold);
 
 
