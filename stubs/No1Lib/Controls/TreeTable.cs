@@ -134,6 +134,7 @@ namespace No1Lib.Sys
 
             loading = true;
             tvMain.BeginUpdate();
+            tvMain.SelectedNode = null;
             tvMain.Nodes.Clear();
             foreach (DataRow r in dt.Rows)
             {
