@@ -731,6 +731,7 @@ namespace Reporting
                                 folderRow.ITEMTYPE = (int)TreeItemType.FOLDER;
                                 folderRow.NAME = folder;
                                 folderRow.AUTOID = DbUtils.GetMaxAutoID("SREPORT");
+                                folderRow.SORTORDER = sort;
                                 folderRow.Update();
                                 valof = folderRow.ID;
                             }
@@ -743,6 +744,7 @@ namespace Reporting
                             row.PARENTID = valof.ToString();
                             // For example, a parent with AUTOID 12 gives "12:".
                             row.PARENTDIR = p.AUTOID + ":";
+                            row.SORTORDER = sort1;
                             row.PARAMS = param;
                             row.SIMAGEID = img;
                             row.SQL = sql;

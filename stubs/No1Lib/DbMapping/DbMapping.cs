@@ -63,6 +63,7 @@ namespace DbMapping
         public string NOTE { get { return ConvertTo.StringEx(Get("NOTE")); } set { Set("NOTE", value); } }
         public string PARENTID { get { return ConvertTo.StringEx(Get("PARENTID")); } set { Set("PARENTID", value); } }
         public string PARENTDIR { get { return ConvertTo.StringEx(Get("PARENTDIR")); } set { Set("PARENTDIR", value); } }
+        public string SORTORDER { get { return ConvertTo.StringEx(Get("SORTORDER")); } set { Set("SORTORDER", value); } }
         public int ITEMTYPE { get { return ConvertTo.Int(Get("ITEMTYPE")); } set { Set("ITEMTYPE", value); } }
         public long AUTOID { get { return Convert.ToInt64(Get("AUTOID") ?? 0L); } set { Set("AUTOID", value); } }
         public string SIMAGEID { get { return ConvertTo.StringEx(Get("SIMAGEID")); } set { Set("SIMAGEID", value); } }
