@@ -4,7 +4,7 @@
 set -eu
 root=$(cd "$(dirname "$0")/.." && pwd)
 dotnet build "$root/tests/Reporting.Tests/Reporting.Tests.csproj" -v q -nologo
-db=/tmp/reporting-tests.fdb
+db=${REPORTING_TEST_DB_FILE:-/tmp/reporting-tests.fdb}
 rm -f "$db"
 export REPORTING_DB=$(bash "$root/db/setup.sh" "$db")
 export REPORTING_USER=ADMIN MONO_IOMAP=all

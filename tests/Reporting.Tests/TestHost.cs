@@ -1,0 +1,93 @@
+using System;
+using System.Collections.Generic;
+using System.Data;
+using System.IO;
+using System.Linq;
+using System.Windows.Forms;
+using No1Lib.Sys;
+using Xunit;
+
+[assembly: CollectionBehavior(DisableTestParallelization = true)]
+
+namespace Reporting.Tests
+{
+    /// <summary>
+    /// The example host's main window with the plug-in connected, as Host.Main does, shared by the
+    /// tests; messages are recorded instead of shown, and answered with Answer.
+    /// </summary>
+    internal static class TestHost
+    {
+        public static readonly List<string> Messages = new List<string>();
+        public static DialogResult Answer = DialogResult.Yes;
+        private static Host.MainForm main;
+
+        public static Host.MainForm Main
+        {
+            get
+            {
+                if (main == null)
+                {
+                    Directory.CreateDirectory(Path.Combine(Application.StartupPath, "Data"));
+                    main = new Host.MainForm();
+                    main.Plugin.Connect(main);
+                    main.Show();
+                }
+                return main;
+            }
+        }
+
+        public static void Reset()
+        {
+            Messages.Clear();
+            Answer = DialogResult.Yes;
+            Msg.Handler = (kind, text) => { Messages.Add(kind + ": " + text); return Answer; };
+        }
+
+        /// <summary>Runs action on the first form of type T that opens, then closes it if still open.</summary>
+        public static void WhenShown<T>(Action<T> action) where T : Form
+        {
+            Timer timer = new Timer { Interval = 50 };
+            timer.Tick += delegate
+            {
+                T form = Application.OpenForms.OfType<T>().FirstOrDefault(f => f.Visible);
+                if (form == null) return;
+                timer.Stop();
+                timer.Dispose();
+                action(form);
+                if (!form.IsDisposed && form.Visible && form.Modal) form.Close();
+            };
+            timer.Start();
+        }
+
+        /// <summary>Lets queued window messages and timers run for a moment.</summary>
+        public static void Pump(int ms = 200)
+        {
+            DateTime end = DateTime.Now.AddMilliseconds(ms);
+            while (DateTime.Now < end)
+            {
+                Application.DoEvents();
+                System.Threading.Thread.Sleep(10);
+            }
+        }
+
+        public static IEnumerable<T> Find<T>(Control parent) where T : Control
+        {
+            foreach (Control c in parent.Controls)
+            {
+                if (c is T) yield return (T)c;
+                foreach (T inner in Find<T>(c)) yield return inner;
+            }
+        }
+
+        public static T Field<T>(object owner, string name)
+        {
+            return (T)owner.GetType().GetField(name, System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Public | System.Reflection.BindingFlags.Instance).GetValue(owner);
+        }
+
+        /// <summary>Raises a private event handler of owner the way its control would.</summary>
+        public static void Invoke(object owner, string method, params object[] args)
+        {
+            owner.GetType().GetMethod(method, System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Public | System.Reflection.BindingFlags.Instance).Invoke(owner, args);
+        }
+    }
+}
