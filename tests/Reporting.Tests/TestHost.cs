@@ -70,6 +70,30 @@ namespace Reporting.Tests
             }
         }
 
+        /// <summary>
+        /// Runs action while Ctrl and Shift are really held down on the X display (xdotool), with
+        /// the pointer over the main window so that its key events reach the program.
+        /// </summary>
+        public static void WithCtrlShift(Action action)
+        {
+            Xdotool("mousemove " + (Main.Left + 300) + " " + (Main.Top + 300) + " keydown ctrl keydown shift");
+            try
+            {
+                for (int i = 0; i < 50 && Control.ModifierKeys != (Keys.Control | Keys.Shift); i++) Pump(20);
+                action();
+            }
+            finally
+            {
+                Xdotool("keyup shift keyup ctrl");
+                for (int i = 0; i < 50 && Control.ModifierKeys != Keys.None; i++) Pump(20);
+            }
+        }
+
+        private static void Xdotool(string args)
+        {
+            System.Diagnostics.Process.Start(new System.Diagnostics.ProcessStartInfo("xdotool", args) { UseShellExecute = false }).WaitForExit();
+        }
+
         public static IEnumerable<T> Find<T>(Control parent) where T : Control
         {
             foreach (Control c in parent.Controls)
