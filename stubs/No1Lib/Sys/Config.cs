@@ -48,7 +48,7 @@ namespace No1Lib.Sys
     {
         /// <summary>
         /// When set, every message goes here as (kind, text) and its answer is returned, with no
-        /// window; kind is Info, Warning, Error, YesNo or OKCancel.
+        /// window; kind is Info, Warning, Error or YesNo.
         /// </summary>
         public static Func<string, string, DialogResult> Handler;
 
@@ -76,11 +76,6 @@ namespace No1Lib.Sys
         public static DialogResult ShowYesNo(string text)
         {
             return Show("YesNo", text, MessageBoxButtons.YesNo, MessageBoxIcon.Question);
-        }
-
-        public static DialogResult ShowOKCancel(string text)
-        {
-            return Show("OKCancel", text, MessageBoxButtons.OKCancel, MessageBoxIcon.Question);
         }
     }
 }
