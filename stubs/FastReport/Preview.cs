@@ -40,6 +40,7 @@ namespace FastReport.Preview
                 sb.AppendLine();
             }
             box.Text = sb.ToString();
+            box.Select(0, 0);
         }
     }
 }
