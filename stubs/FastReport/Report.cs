@@ -53,7 +53,9 @@ namespace FastReport
             foreach (string text in Texts)
             {
                 SizeF size = g.MeasureString(text, font, (int)area.Width);
-                g.DrawString(text, font, Brushes.Black, new RectangleF(area.Left, y, area.Width, size.Height));
+                // The layout box runs to the bottom of the area: on Mono's printer graphics a box
+                // only as high as the measured text clips the line away and the sheet stays blank.
+                g.DrawString(text, font, Brushes.Black, new RectangleF(area.Left, y, area.Width, area.Bottom - y));
                 y += size.Height;
             }
             return y - area.Top;
