@@ -8,6 +8,10 @@ db=${REPORTING_TEST_DB_FILE:-/tmp/reporting-tests.fdb}
 rm -f "$db"
 export REPORTING_DB=$(bash "$root/db/setup.sh" "$db")
 export REPORTING_USER=ADMIN MONO_IOMAP=all
+# The direct-print test prints to a CUPS PDF printer named PDF (files land in ~/PDF).
+lpstat -r 2>/dev/null | grep -q "scheduler is running" || /usr/sbin/cupsd
+for i in $(seq 50); do lpstat -r | grep -q "scheduler is running" && break; sleep 0.2; done
+lpstat -p PDF >/dev/null 2>&1 || lpadmin -p PDF -v cups-pdf:/ -E -P /usr/share/ppd/cups-pdf/CUPS-PDF_opt.ppd
 runner=${NUGET_PACKAGES:-$HOME/.nuget/packages}/xunit.runner.console/2.9.3/tools/net48/xunit.console.exe
 out=$(mktemp)
 xvfb-run -a mono "$runner" "$root/tests/Reporting.Tests/bin/Debug/net48/Reporting.Tests.dll" -noshadow -parallel none 2>&1 | tee "$out" || true
