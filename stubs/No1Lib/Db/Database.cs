@@ -54,9 +54,12 @@ namespace No1Lib.Db
             return GetTable(GetCommand(sql));
         }
 
+        /// <summary>
+        /// The table has no name, so several of them can go in one DataSet (which names them).
+        /// </summary>
         public DataTable GetTable(FbCommand cmd)
         {
-            DataTable dt = new DataTable("Table");
+            DataTable dt = new DataTable();
             using (FbDataAdapter da = new FbDataAdapter(cmd))
             {
                 da.Fill(dt);
@@ -67,7 +70,9 @@ namespace No1Lib.Db
         public DataSet GetDataset(string sql)
         {
             DataSet ds = new DataSet("NewDataSet");
-            ds.Tables.Add(GetTable(sql));
+            DataTable dt = GetTable(sql);
+            dt.TableName = "Table";
+            ds.Tables.Add(dt);
             return ds;
         }
 
