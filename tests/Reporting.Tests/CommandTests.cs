@@ -137,8 +137,6 @@ namespace Reporting.Tests
         public CommandTests()
         {
             TestHost.Reset();
-            // Designer pages open on the window of the last Connect (other tests connect their own).
-            InternalUtils.MainForm = TestHost.Main;
         }
 
         [Fact]

@@ -38,6 +38,8 @@ namespace Reporting.Tests
 
         public static void Reset()
         {
+            // Pages open on the window of the last Connect; some tests connect windows of their own.
+            InternalUtils.MainForm = Main;
             Messages.Clear();
             Answer = DialogResult.Yes;
             Msg.Handler = (kind, text) => { Messages.Add(kind + ": " + text); return Answer; };

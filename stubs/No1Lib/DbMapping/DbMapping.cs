@@ -36,6 +36,12 @@ namespace DbMapping
             return Row == null || Row[field] == DBNull.Value ? null : Row[field];
         }
 
+        /// <summary>A blob column; an empty array where the column is NULL.</summary>
+        protected byte[] Bytes(string field)
+        {
+            return (byte[])Get(field) ?? new byte[0];
+        }
+
         protected void Set(string field, object value)
         {
             changed[field] = value;
@@ -67,9 +73,9 @@ namespace DbMapping
         public int ITEMTYPE { get { return ConvertTo.Int(Get("ITEMTYPE")); } set { Set("ITEMTYPE", value); } }
         public long AUTOID { get { return Convert.ToInt64(Get("AUTOID") ?? 0L); } set { Set("AUTOID", value); } }
         public string SIMAGEID { get { return ConvertTo.StringEx(Get("SIMAGEID")); } set { Set("SIMAGEID", value); } }
-        public byte[] SQL { get { return (byte[])Get("SQL"); } set { Set("SQL", value); } }
-        public byte[] TEMPLATE { get { return (byte[])Get("TEMPLATE"); } set { Set("TEMPLATE", value); } }
-        public byte[] PARAMS { get { return (byte[])Get("PARAMS"); } set { Set("PARAMS", value); } }
+        public byte[] SQL { get { return Bytes("SQL"); } set { Set("SQL", value); } }
+        public byte[] TEMPLATE { get { return Bytes("TEMPLATE"); } set { Set("TEMPLATE", value); } }
+        public byte[] PARAMS { get { return Bytes("PARAMS"); } set { Set("PARAMS", value); } }
     }
 
     public class SUSERRow : MappedRow
