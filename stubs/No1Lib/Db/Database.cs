@@ -158,11 +158,9 @@ namespace No1Lib.Db
         ADMIN = 2
     }
 
-    /// <summary>The host's settings and its registry of extension objects.</summary>
+    /// <summary>The host's settings and its registry of other plug-ins' extension objects.</summary>
     public static class No1System
     {
-        private static readonly Dictionary<string, object> objects = new Dictionary<string, object>();
-
         public static int GetDecimalPlaces(string key)
         {
             FbCommand cmd = Sys.Config.Db.GetCommand("SELECT INTVALUE FROM SCONFIG WHERE NAME = @NAME");
@@ -171,15 +169,10 @@ namespace No1Lib.Db
             return value == null || value == DBNull.Value ? -1 : Convert.ToInt32(value);
         }
 
+        /// <summary>No other plug-in registers extension objects here, so there is none.</summary>
         public static object GetObject(string module, string name)
         {
-            object value;
-            return objects.TryGetValue(module + "." + name, out value) ? value : null;
-        }
-
-        public static void SetObject(string module, string name, object value)
-        {
-            objects[module + "." + name] = value;
+            return null;
         }
     }
 }
