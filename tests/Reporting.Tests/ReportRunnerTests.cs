@@ -435,6 +435,9 @@ namespace Reporting.Tests
         // Runs action on the next file or folder dialog that opens (Mono draws them as forms).
         private static void WhenDialog(Action<CommonDialog> action)
         {
+            // Mono's file dialogs open in their last folder, else the desktop, and stop at a message
+            // box when that folder is missing.
+            Directory.CreateDirectory(Environment.GetFolderPath(Environment.SpecialFolder.DesktopDirectory));
             Timer timer = new Timer { Interval = 50 };
             timer.Tick += delegate
             {
