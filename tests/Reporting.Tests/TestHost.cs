@@ -28,6 +28,8 @@ namespace Reporting.Tests
                 if (main == null)
                 {
                     Directory.CreateDirectory(Path.Combine(Application.StartupPath, "Data"));
+                    // Each run starts without last parameters saved by an earlier run.
+                    File.Delete(Path.Combine(Application.StartupPath, "Data", "Report.dat"));
                     main = new Host.MainForm();
                     main.Plugin.Connect(main);
                     main.Show();
