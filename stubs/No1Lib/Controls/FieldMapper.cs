@@ -128,10 +128,6 @@ namespace No1Lib.Sys
                 // A new row leaves out empty values so the columns keep their defaults.
                 if (ID.Length > 0 || v != null) values[m.DataField] = v;
             }
-            if (ID.Length == 0 && !values.ContainsKey("AUTOID") && Config.Db.HasColumn(Table, "AUTOID"))
-            {
-                values["AUTOID"] = DbUtils.GetMaxAutoID(Table);
-            }
             ID = Config.Db.SaveRow(Table, ID, values);
             row = ReadRow(ID);
             IsChanged = false;

@@ -279,7 +279,6 @@ namespace No1Lib.Sys
             values["PARENTID"] = parentId;
             values["PARENTDIR"] = GetParentDir(parentId);
             values["SORTORDER"] = GetSortOrder(parentId, Table);
-            if (Config.Db.HasColumn(Table, "AUTOID")) values["AUTOID"] = DbUtils.GetMaxAutoID(Table);
             string id = Config.Db.SaveRow(Table, "", values);
             RaiseDataChanged();
             LoadData(id);

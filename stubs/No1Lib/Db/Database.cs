@@ -98,8 +98,9 @@ namespace No1Lib.Db
 
         /// <summary>
         /// Inserts (empty id) or updates one row from the given column values, as the host does:
-        /// a new row gets STATUS 30 and a new ID unless one is given, and the audit columns get the
-        /// signed-in user and the time where the table has them. Returns the row's ID.
+        /// a new row gets STATUS 30, the next AUTOID and a new ID unless these are given, and the
+        /// audit columns get the signed-in user and the time where the table has them. Returns the
+        /// row's ID.
         /// </summary>
         public string SaveRow(string table, string id, IDictionary<string, object> values)
         {
@@ -115,6 +116,7 @@ namespace No1Lib.Db
                 id = row.ContainsKey("ID") && Convert.ToString(row["ID"]).Length > 0 ? Convert.ToString(row["ID"]) : Guid.NewGuid().ToString();
                 row["ID"] = id;
                 if (columns.Contains("STATUS") && (!row.ContainsKey("STATUS") || row["STATUS"] == null)) row["STATUS"] = 30;
+                if (columns.Contains("AUTOID") && !row.ContainsKey("AUTOID")) row["AUTOID"] = Utils.DbUtils.GetMaxAutoID(table);
                 if (columns.Contains("USERCREATEDID")) row["USERCREATEDID"] = DbConfig.UserID;
                 if (columns.Contains("TIMECREATED")) row["TIMECREATED"] = DateTime.Now;
             }
