@@ -137,8 +137,8 @@ namespace Reporting
 
         private void LoadReport(string ID)
         {
-            // An empty ID changes nothing.
-            if (ID.Length == 0) return;
+            // An empty or null ID (nothing selected) changes nothing.
+            if (string.IsNullOrEmpty(ID)) return;
             btnCloseFolder.Visible = false;
             DbMapping.SREPORTRow r = new DbMapping.SREPORTRow(ID);
             // Refocusing the same report keeps its controls and the values typed in them.

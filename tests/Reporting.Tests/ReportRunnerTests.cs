@@ -54,6 +54,19 @@ namespace Reporting.Tests
         }
 
         [Fact]
+        public void BackToTheGroupTabWithNoReportSelectedThereLeavesThePageEmpty()
+        {
+            TestHost.Reset();
+            ReportRunner r = Open();
+            var tabs = F<ComponentFactory.Krypton.Navigator.KryptonNavigator>(r, "tabMain");
+            tabs.SelectedIndex = 1;
+            TestHost.Pump(50);
+            tabs.SelectedIndex = 0;
+            Assert.Null(F<No1TreeTable>(r, "tvDetail").SelectedID);
+            Assert.Empty(F<Control>(r, "pnParam").Controls);
+        }
+
+        [Fact]
         public void DoubleClickShowsThePreviewWithDataVariablesLogoAndSavesInputsForTheNextPage()
         {
             TestHost.Reset();
