@@ -1047,7 +1047,15 @@ namespace Reporting
             DataSet ds = InternalUtils.GetFilteredData("", lstControls, txtSql.Text);
             if (ds == null) return;
             grPreview.DataSource = ds.Tables[0];
-            DataTable dt = grColumns.DataSource as DataTable;
+            ApplyCaptions(grColumns.DataSource as DataTable, grPreview);
+        }
+
+        /// <summary>
+        /// Headers and widths of a query's result grid from its column table (FIELD, CAPTION,
+        /// WIDTH). UserRequest shows a stored query's results the same way.
+        /// </summary>
+        internal static void ApplyCaptions(DataTable dt, DataGridView grid)
+        {
             Dictionary<String, DataRow> dicDr = new Dictionary<string, DataRow>();
             foreach (DataRow r in dt.Rows)
             {
@@ -1056,7 +1064,7 @@ namespace Reporting
                 if(r["CAPTION"].ToString().Length>0)
                 dicDr.Add(r["FIELD"].ToString(), r);
             }
-            foreach (DataGridViewColumn c in grPreview.Columns)
+            foreach (DataGridViewColumn c in grid.Columns)
             {
                 if (dicDr.ContainsKey(c.DataPropertyName))
                 {

@@ -313,35 +313,15 @@ namespace Reporting
         }
 
         /// <summary>
-        /// Runs the stored SQL with the typed parameters and shows table 0. Headers and widths
-        /// follow the same rule as SUSERREQUESTAe.lblGetData_LinkClicked.
+        /// Runs the stored SQL with the typed parameters and shows table 0, with the headers and
+        /// widths that SUSERREQUESTAe gives its preview.
         /// </summary>
         internal void RunQuery()
         {
             DataSet ds = InternalUtils.GetFilteredData(RequestID, lstControls, Sql);
             if (ds == null || ds.Tables.Count == 0) return;
             grData.DataSource = ds.Tables[0];
-            Dictionary<string, DataRow> dicDr = new Dictionary<string, DataRow>();
-            foreach (DataRow r in dtCol.Rows)
-            {
-                // Only rows with a non-empty caption rename a header.
-                if (r["CAPTION"].ToString().Length > 0)
-                    dicDr[r["FIELD"].ToString()] = r;
-            }
-            foreach (DataGridViewColumn c in grData.Columns)
-            {
-                if (dicDr.ContainsKey(c.DataPropertyName))
-                {
-                    DataRow r = dicDr[c.DataPropertyName];
-                    c.HeaderText = r["CAPTION"].ToString();
-                    int iWidth = ConvertTo.Int(r["WIDTH"]);
-                    // A saved width is applied only when it lies strictly between 10 and 500.
-                    if (iWidth > 10 && iWidth < 500)
-                    {
-                        c.Width = iWidth;
-                    }
-                }
-            }
+            SUSERREQUESTAe.ApplyCaptions(dtCol, grData);
         }
     }
 }
