@@ -257,6 +257,7 @@ namespace Reporting
                 {
                     FastReport.Data.Parameter pm = new FastReport.Data.Parameter(param);
                     rpt.Dictionary.Parameters.Add(pm);
+                    hst.Add(param, null);
                 }
             }
 
@@ -291,9 +292,9 @@ namespace Reporting
                     }
                     else
                     {
-                        // Replaces every occurrence of the raw text, so the same words outside
-                        // brackets change too; the brackets themselves stay.
-                        result = result.Replace(item, value);
+                        // Only the bracketed name loses its marks; the same words outside
+                        // brackets stay.
+                        result = result.Replace("[" + item + "]", "[" + value + "]");
                     }
                 }
 

@@ -136,8 +136,9 @@ namespace Reporting
 
         /// <summary>
         /// Adds the totals of the ticked columns. The grand total goes on the first page's report
-        /// summary and the group total on the first group footer; a name already in Totals is
-        /// skipped, and so is a total whose band the report does not have.
+        /// summary and the group total on the first group footer, each adding up the first data
+        /// band's rows; a name already in Totals is skipped, and so is a total whose band the
+        /// report does not have.
         /// </summary>
         internal void AddTotals()
         {
@@ -162,6 +163,12 @@ namespace Reporting
                 }
             }
 
+            DataBand dataBand = null;
+            foreach (Base obj in rpt.AllObjects)
+            {
+                if (dataBand == null) dataBand = obj as DataBand;
+            }
+
             List<string> names = new List<string>();
             foreach (Total t in rpt.Dictionary.Totals) names.Add(t.Name);
 
@@ -170,20 +177,21 @@ namespace Reporting
                 string field = item.ToString();
                 // For example, "[Table0.SOLUONG]" gives "TSOLUONG".
                 string name = "T" + field.Substring(field.IndexOf(".") + 1).Replace("]", "");
-                if (summary != null) AddTotal(names, name + "_TOTAL", field, summary);
-                if (groupFooter != null) AddTotal(names, name + "_NHOM", field, groupFooter);
+                if (summary != null) AddTotal(names, name + "_TOTAL", field, summary, dataBand);
+                if (groupFooter != null) AddTotal(names, name + "_NHOM", field, groupFooter, dataBand);
             }
 
             if (rpt.Designer != null) rpt.Designer.Refresh();
         }
 
-        private void AddTotal(List<string> names, string name, string field, BandBase printOn)
+        private void AddTotal(List<string> names, string name, string field, BandBase printOn, DataBand evaluator)
         {
             if (names.Contains(name)) return;
             Total total = new Total();
             total.Name = name;
             total.Expression = field;
             total.PrintOn = printOn;
+            total.Evaluator = evaluator;
             total.TotalType = TotalType.Sum;
             rpt.Dictionary.Totals.Add(total);
             names.Add(name);

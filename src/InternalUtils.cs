@@ -262,7 +262,8 @@ namespace Reporting
                         fbtype = FbDbType.Decimal;
                         break;
                     case "INT": fbtype = FbDbType.Integer; break;
-                    case "DATE": fbtype = FbDbType.TimeStamp; break;
+                    case "DATE":
+                    case "DATETIME": fbtype = FbDbType.TimeStamp; break;
                     case "ADVLOOKUP":
                         content = content.Replace(name, ((AdvLookup)ctrl).GetFilter());
                         continue;
@@ -303,9 +304,10 @@ namespace Reporting
                     //Dataset, Params, Scripts, DbCommand
                     HandledEventArgs e = new HandledEventArgs() { Handled = false };
                     string content = "";
-                    // content is empty here, so only the parameters are of use; cmd is null when a
-                    // required entry is empty.
+                    // content is empty here, so only the parameters are of use; a required entry
+                    // left empty stops here, after its warning.
                     FbCommand cmd = GetCommand(lstControls, ref content);
+                    if (cmd == null) return null;
                     evt(new object[] { ReportID, ds, lstControls, sql, cmd }, e);
                     // A handled event means the handler has filled ds, and the scripts are not
                     // run.

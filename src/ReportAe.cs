@@ -46,9 +46,10 @@ namespace Reporting
                 if (r.IsNewRow) continue;
                 DataRow p = (r.DataBoundItem as DataRowView).Row;
                 if (i > 0) result += ",";
-                // The "@" prefix is dropped from names in the web JSON.
-                result += "{\"Name\":\"" + p["NAME"].ToString().Replace("@", "") + "\", "
-                    + "\"Description\":\"" + p["NOTE"].ToString() + "\", "
+                // The "@" prefix is dropped from names in the web JSON; backslashes and quotes
+                // in names and notes are escaped.
+                result += "{\"Name\":\"" + p["NAME"].ToString().Replace("@", "").Replace("\\", "\\\\").Replace("\"", "\\\"") + "\", "
+                    + "\"Description\":\"" + p["NOTE"].ToString().Replace("\\", "\\\\").Replace("\"", "\\\"") + "\", "
                     + "\"Control\":\"" + p["CONTROL"].ToString() + "\", "
                     + "\"Table\":\"" + p["TABLE"].ToString() + "\", "
                     + "\"MustInput\":" + (ConvertTo.Bool(p["MUSTINPUT"]) ? "true" : "false") + "}";
@@ -312,6 +313,12 @@ namespace Reporting
                         // "TSOLUONG_TOTAL". The suffix keeps a column's group total and grand
                         // total apart when both flags are set.
                         total.Name = "T" + field.Substring(field.IndexOf(".") + 1).Replace("]", "") + (isGroupFooter ? "_NHOM" : "_TOTAL");
+                        // Each group level has its own footer, so from the second level on a
+                        // column's group total is numbered: "TSOLUONG_NHOM", "TSOLUONG_NHOM2".
+                        int level = 1;
+                        foreach (Total t in rpt.Dictionary.Totals)
+                            if (t.Expression == total.Expression && t.PrintOn is GroupFooterBand) level++;
+                        if (isGroupFooter && level > 1) total.Name += level;
                         total.PrintOn = (BandBase)parent;
                         total.TotalType = TotalType.Sum;
                         rpt.Dictionary.Totals.Add(total);
@@ -320,13 +327,17 @@ namespace Reporting
 
                         // The first total cell puts the label in the first cell and spans it over
                         // every column before this one. With the first total in the fourth column,
-                        // the label spans three columns.
+                        // the label spans three columns; in the first column there is no cell for
+                        // the label.
                         if (firstTotal)
                         {
                             firstTotal = false;
-                            firstCell.Text = isGroupFooter ? "Tổng cộng" : "TỔNG CỘNG";
-                            firstCell.HorzAlign = HorzAlign.Right;
-                            firstCell.ColSpan = cellCount;
+                            if (firstCell != null)
+                            {
+                                firstCell.Text = isGroupFooter ? "Tổng cộng" : "TỔNG CỘNG";
+                                firstCell.HorzAlign = HorzAlign.Right;
+                                firstCell.ColSpan = cellCount;
+                            }
                         }
                     }
                     cell.Font = new Font(cell.Font, FontStyle.Bold);
@@ -474,6 +485,9 @@ namespace Reporting
                     {
                         GroupFooterBand footer = new GroupFooterBand();
                         group.GroupFooter = footer;
+                        // Named like the other bands, so two group levels' footers do not clash
+                        // when the designer lists the objects by name.
+                        footer.CreateUniqueName();
                         footer.Height = 0.5f * cm;
                         CreateTable(report, footer, fullWidth, "");
                     }
@@ -501,6 +515,8 @@ namespace Reporting
                 CreateTable(report, page.ReportSummary, fullWidth, "");
                 top = 0.75f;
             }
+            // Every total adds up the rows of the data band.
+            foreach (Total t in report.Dictionary.Totals) t.Evaluator = dataBand;
 
             // The text has three [Date] expressions and gets one format each, in order: day,
             // month, year.
@@ -589,9 +605,9 @@ namespace Reporting
                 if (dt2.Columns["WEBPARAMS"] != null)
                 {
                     FbCommand cmd = Config.Db.GetCommand("UPDATE SREPORT SET WEBPARAMS = @Param, WEBMYSQL = @MySql, WEBSQL = @Sql WHERE ID = @ID");
-                    cmd.Parameters.Add("@Param", FbDbType.Array).Value = GetJSONParams();
-                    cmd.Parameters.Add("@Sql", FbDbType.Array).Value = txtSql.Text;
-                    cmd.Parameters.Add("@MySql", FbDbType.Array).Value = txtMySql.Text;
+                    cmd.Parameters.Add("@Param", FbDbType.Text).Value = GetJSONParams();
+                    cmd.Parameters.Add("@Sql", FbDbType.Text).Value = txtSql.Text;
+                    cmd.Parameters.Add("@MySql", FbDbType.Text).Value = txtMySql.Text;
                     cmd.Parameters.Add("@ID", FbDbType.VarChar).Value = mapper.ID;
                     Config.Db.ExecSql(cmd);
                 }
@@ -662,7 +678,8 @@ namespace Reporting
             string cols = "";
             foreach (DataGridViewColumn c in grPreview2.Columns)
             {
-                if (c.Visible)
+                // Grouped columns are hidden but their groups read them, so they are selected too.
+                if (c.Visible || (c.HeaderText.Length > 0 && ConvertTo.Bool((c.Tag as DataRow)["NHOM"])))
                 {
                     string s = DbUtils.LoaiBoDauTiengViet(c.HeaderText.Replace(" ", "")).ToUpper();
                     if (s.ToUpper() == "STT") continue;

@@ -445,7 +445,7 @@ namespace Reporting
                 if (webVersion)
                 {
                     cmd = No1Lib.Sys.Config.Db.GetCommand("UPDATE SREPORT SET WEBTEMPLATE = @data WHERE ID = @id");
-                    FbParameter prm = cmd.Parameters.Add("@data", FbDbType.Array);
+                    FbParameter prm = cmd.Parameters.Add("@data", FbDbType.Text);
                     // pretty is false here, so the stored text is compact.
                     string s = GetTemplate(false, SReportID);
                     prm.Value = s;
@@ -650,9 +650,11 @@ namespace Reporting
                     Dictionary<string, string> dic = GetVars(fTx, out text);
                     lbl.Text = text;
                     lbl.Formats = dic;
-                    int x = (int)fTx.AbsLeft % CELL_SIZE;
-                    int y = (int)fTx.AbsTop % CELL_SIZE;
-                    int w = (int)fTx.Width % CELL_SIZE;
+                    // Grid indices as GetAllObjects computes them: the label spans the whole row
+                    // unless a text ends where it starts or starts where it ends.
+                    int x = (int)Math.Round((double)(fTx.AbsLeft / CELL_SIZE), 0);
+                    int y = (int)Math.Round((double)(fTx.AbsTop / CELL_SIZE), 0);
+                    int w = (int)Math.Round((double)(fTx.Width / CELL_SIZE), 0);
                     string key1 = (y.ToString() + "." + x.ToString());
                     string key2 = (y.ToString() + "." + (x + w).ToString());
                     if (!dicExcelSpan.ContainsKey(key1) && !dicExcelSpan2.ContainsKey(key2))
@@ -679,7 +681,8 @@ namespace Reporting
 
         /// <summary>
         /// Hand-built JSON object with keys in insertion order. Strings are quoted and CRLF becomes
-        /// "&lt;br&gt;", but nothing else is escaped, so callers escape quotes themselves. Other
+        /// "&lt;br&gt;", but nothing else in a string value is escaped, so callers escape quotes
+        /// themselves; formulas in a string dictionary are escaped here. Other
         /// values use ToString(), so numbers follow the current culture; null leaves nothing after
         /// the colon.
         /// </summary>
@@ -697,14 +700,15 @@ namespace Reporting
                 else if (value is Dictionary<string, string>)
                 {
                     // A string dictionary becomes an array of name/formula objects. {"VAR0":
-                    // "$row['F']"} gives [{"name":"VAR0","formula":"$row['F']"}].
+                    // "$row['F']"} gives [{"name":"VAR0","formula":"$row['F']"}]. Backslashes and
+                    // quotes in a formula are escaped.
                     line += "[" + (pretty ? Environment.NewLine : "");
                     Dictionary<string, string> actual = value as Dictionary<string, string>;
                     List<string> lstStr = new List<string>();
                     foreach (string key2 in actual.Keys)
                     {
                         string value2 = actual[key2];
-                        lstStr.Add("{\"name\":\"" + key2 + "\",\"formula\":\"" + value2.Replace("\r\n", "<br>") + "\"}");
+                        lstStr.Add("{\"name\":\"" + key2 + "\",\"formula\":\"" + value2.Replace("\\", "\\\\").Replace("\"", "\\\"").Replace("\r\n", "<br>") + "\"}");
                     }
                     line += implode(lstStr) + (pretty ? Environment.NewLine : "") + "]";
                 }

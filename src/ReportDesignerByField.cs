@@ -591,10 +591,11 @@ namespace Reporting
                     item.Text = text; 
                     item.Formats = formats;
                     // The label gets ExcelFullSpan only when neither key is found in the span
-                    // tables built by GetAllObjects.
-                    int x = (int)lbl.AbsLeft % CELL_SIZE;
-                    int y = (int)lbl.AbsTop % CELL_SIZE;
-                    int width = (int)lbl.Width % CELL_SIZE;
+                    // tables built by GetAllObjects, on the same grid: no text ends where it
+                    // starts, and none starts where it ends.
+                    int x = (int)Math.Round(lbl.AbsLeft / CELL_SIZE, 0);
+                    int y = (int)Math.Round(lbl.AbsTop / CELL_SIZE, 0);
+                    int width = (int)Math.Round(lbl.Width / CELL_SIZE, 0);
                     string key = y.ToString() + "." + x.ToString();
                     string key2 = y.ToString() + "." + (x + width).ToString();
                     if (!dicExcelSpan.ContainsKey(key) && !dicExcelSpan2.ContainsKey(key2))
@@ -622,8 +623,8 @@ namespace Reporting
         /// <summary>
         /// Builds JSON by dispatching on each value's runtime type. Nested objects must be added as
         /// the object itself, because a string value is wrapped in quotes and only has CRLF turned
-        /// into &lt;br&gt;. Any escaping of tabs and quotes has to be done by the caller. A null
-        /// value leaves nothing after the colon.
+        /// into &lt;br&gt;. Any escaping of tabs and quotes in a string value has to be done by the
+        /// caller. A null value leaves nothing after the colon.
         /// </summary>
         static public string GetJSON(Dictionary<string, object> dic)
         {
@@ -639,14 +640,14 @@ namespace Reporting
                 else if (val is Dictionary<string, string>)
                 {
                     // A string map is emitted as an array of {"name", "formula"} objects, not as a
-                    // JSON object.
+                    // JSON object; backslashes and quotes in a formula are escaped.
                     s += "[" + (pretty ? Environment.NewLine : "");
                     Dictionary<string, string> dictionary = val as Dictionary<string, string>;
                     List<string> lst = new List<string>();
                     foreach (string k in dictionary.Keys)
                     {
                         var v = dictionary[k];
-                        lst.Add("{\"name\":\"" + k + "\",\"formula\":\"" + v.Replace("\r\n", "<br>") + "\"}");
+                        lst.Add("{\"name\":\"" + k + "\",\"formula\":\"" + v.Replace("\\", "\\\\").Replace("\"", "\\\"").Replace("\r\n", "<br>") + "\"}");
                     }
                     s += implode(lst) + (pretty ? Environment.NewLine : "") + "]";
                 }
@@ -1084,7 +1085,7 @@ namespace Reporting
                     if (dt.Columns["WEBTEMPLATE"] != null)
                     {
                         cmd = No1Lib.Sys.Config.Db.GetCommand("UPDATE " + TableName + " SET WEBTEMPLATE = @data WHERE ID = '" + SqlLiteral(ID) + "'");
-                        var p = cmd.Parameters.Add("@data", FirebirdSql.Data.FirebirdClient.FbDbType.Array);
+                        var p = cmd.Parameters.Add("@data", FirebirdSql.Data.FirebirdClient.FbDbType.Text);
                         // The template is always saved compact, so the static pretty flag is also
                         // left false.
                         string text = GetTemplate(false, ID);

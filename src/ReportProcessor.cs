@@ -116,14 +116,16 @@ namespace Reporting
             // sheet is printed.
             pd.PrintPage += delegate(object sender, PrintPageEventArgs args)
                                 {
-                                    MemoryStream stream = new MemoryStream();
-                                    ImageExport imageExport = new ImageExport();
-                                    imageExport.OpenAfterExport = false;
-                                    imageExport.SeparateFiles = false;
-                                    rpt.Export(imageExport, stream);
-                                    stream.Seek(0, System.IO.SeekOrigin.Begin);
-                                    Image img = Image.FromStream(stream);
-                                    args.Graphics.DrawImage(img, args.MarginBounds);
+                                    using (MemoryStream stream = new MemoryStream())
+                                    {
+                                        ImageExport imageExport = new ImageExport();
+                                        imageExport.OpenAfterExport = false;
+                                        imageExport.SeparateFiles = false;
+                                        rpt.Export(imageExport, stream);
+                                        stream.Seek(0, System.IO.SeekOrigin.Begin);
+                                        using (Image img = Image.FromStream(stream))
+                                            args.Graphics.DrawImage(img, args.MarginBounds);
+                                    }
                                 };
             pd.Print();
         }
@@ -145,6 +147,7 @@ namespace Reporting
             rtb.LoadFile(stream, RichTextBoxStreamType.RichText);
             RichTextBoxPrintHelper helper = new RichTextBoxPrintHelper(rtb);
             helper.PrintRTF();
+            rtb.Dispose();
         }
 
         internal static void PutLogo(Report rpt)
@@ -255,7 +258,7 @@ namespace Reporting
             if (frInputDataReportGridview == null || frInputDataReportGridview.IsDisposed)
             {
                 frInputDataReportGridview = new No1DataGridPrinter(gridview);
-                hstPrint.Add(gridview, frInputDataReportGridview);
+                hstPrint[gridview] = frInputDataReportGridview;
             }
 
             if (frInputDataReportGridview.ShowDialog() == DialogResult.OK)

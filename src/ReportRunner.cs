@@ -397,7 +397,7 @@ namespace Reporting
                         // A null date shows as empty text. The time is added only when the picker
                         // shows time.
                         par.Value = dpk.EditValue == null ? "" : ((DateTime)dpk.EditValue).ToString(format);
-                        cmd.Parameters.Add(par.Name, FirebirdSql.Data.FirebirdClient.FbDbType.Date).Value = dpk.EditValue;
+                        cmd.Parameters.Add(par.Name, dpk.ShowTime ? FirebirdSql.Data.FirebirdClient.FbDbType.TimeStamp : FirebirdSql.Data.FirebirdClient.FbDbType.Date).Value = dpk.EditValue;
                         break;
                     case "TEXT":
                         var txt = edit as No1TextBox;
@@ -546,9 +546,9 @@ namespace Reporting
                     {
                         string id = tvReport.GetID(n);
                         string du = n.Text + ".rp";
-                        // Characters invalid in a path become '_'. Reports with the same text map
-                        // to one file, and the later export replaces the earlier one.
-                        foreach (char c in System.IO.Path.InvalidPathChars)
+                        // Characters invalid in a file name become '_'. Reports with the same text
+                        // map to one file, and the later export replaces the earlier one.
+                        foreach (char c in System.IO.Path.GetInvalidFileNameChars())
                         {
                             du = du.Replace(c, '_');
                         }

@@ -694,7 +694,7 @@ namespace Reporting
             // 
             // colRefTable
             // 
-            this.colRefTable.DataPropertyName = "TABLE";
+            this.colRefTable.DataPropertyName = "REFTABLE";
             this.colRefTable.HeaderText = "Bảng liên kết";
             this.colRefTable.Name = "colRefTable";
             // 
@@ -999,9 +999,9 @@ namespace Reporting
                 dtCol.Columns.Add("REFTABLE", typeof(string));
                 dtCol.Columns.Add("WIDTH", typeof(int));
                 // The column list is rebuilt from the first result table on every visit. Saved
-                // caption, control type and linked table are reused by field name. A new column
-                // gets a control type from its data type: DateTime gives DATE, decimal gives
-                // DONGIA, Int32 gives INT, anything else gives TEXT.
+                // caption, control type, linked table and width are reused by field name. A new
+                // column gets a control type from its data type: DateTime gives DATE, decimal
+                // gives DONGIA, Int32 gives INT, anything else gives TEXT.
                 foreach (DataColumn c in ds.Tables[0].Columns)
                 {
                     String sCol = c.ColumnName;
@@ -1014,6 +1014,7 @@ namespace Reporting
                         newRow["CAPTION"] = drSaveCol["CAPTION"];
                         newRow["CONTROLTYPE"] = drSaveCol["CONTROLTYPE"];
                         newRow["REFTABLE"] = drSaveCol["REFTABLE"];
+                        newRow["WIDTH"] = drSaveCol["WIDTH"];
                     }
                     else
                     {

@@ -59,6 +59,11 @@ namespace FastReport.Data
 
         public BandBase PrintOn { get; set; }
 
+        /// <summary>
+        /// The data band whose rows the total adds up; with none, nothing is added.
+        /// </summary>
+        public DataBand Evaluator { get; set; }
+
         public TotalType TotalType { get; set; } = TotalType.Sum;
     }
 

@@ -167,12 +167,14 @@ namespace FastReport
             }
             foreach (Total t in Dictionary.Totals)
             {
-                // PrintOn is kept as the band's place among all objects, since bands need no name.
+                // PrintOn and Evaluator are kept as the band's place among all objects, since bands
+                // need no name.
                 dictionary.Add(new XElement("Total",
                     new XAttribute("Name", t.Name),
                     new XAttribute("Expression", t.Expression),
                     new XAttribute("TotalType", t.TotalType.ToString()),
-                    new XAttribute("PrintOn", all.IndexOf(t.PrintOn))));
+                    new XAttribute("PrintOn", all.IndexOf(t.PrintOn)),
+                    new XAttribute("Evaluator", all.IndexOf(t.Evaluator))));
             }
             root.Add(dictionary);
             new XDocument(root).Save(stream);
@@ -218,6 +220,8 @@ namespace FastReport
                 t.TotalType = Xml.Enum(e, "TotalType", TotalType.Sum);
                 int index = Xml.Int(e, "PrintOn", -1);
                 t.PrintOn = index >= 0 && index < all.Count ? all[index] as BandBase : null;
+                index = Xml.Int(e, "Evaluator", -1);
+                t.Evaluator = index >= 0 && index < all.Count ? all[index] as DataBand : null;
                 Dictionary.Totals.Add(t);
             }
         }

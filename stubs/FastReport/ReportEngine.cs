@@ -23,6 +23,8 @@ namespace FastReport
         {
             public DataSourceBase Source;
             public DataRow Row;
+            /// <summary>The data band that printed the row.</summary>
+            public DataBand Band;
         }
 
         private class PrintedBand
@@ -117,6 +119,7 @@ namespace FastReport
                 foreach (DataRowRef row in rows)
                 {
                     current = row;
+                    row.Band = data;
                     allRows.Add(row);
                     Add(data, ++rowNo, null);
                 }
@@ -391,10 +394,12 @@ namespace FastReport
         }
 
         /// <summary>
-        /// Count counts the rows; the others use the rows whose expression gives a number.
+        /// Only the rows printed by the total's evaluator band count. Count counts them; the others
+        /// use the rows whose expression gives a number.
         /// </summary>
         private object CalcTotal(Total total, List<DataRowRef> rows)
         {
+            rows = rows.FindAll(r => r.Band != null && r.Band == total.Evaluator);
             if (total.TotalType == TotalType.Count) return rows.Count;
             decimal sum = 0;
             decimal min = 0;

@@ -169,6 +169,7 @@ namespace Reporting.Tests
                     DataTable cols = (DataTable)Cmd.F<DataGridView>(f, "grColumns").DataSource;
                     cols.Rows[0]["CAPTION"] = "Tên";
                     cols.Rows[1]["CAPTION"] = "Gấp đôi";
+                    Cmd.F<DataGridView>(f, "grColumns").Rows[0].Cells["colRefTable"].Value = "SUSER";
                     TestHost.Find<Button>(f).Single(b => b.Text == "Ghi dữ liệu").PerformClick();
                     return f.DialogResult;
                 };
@@ -187,11 +188,12 @@ namespace Reporting.Tests
                 No1TreeTable.DialogHandler = f =>
                 {
                     DataTable cols = (DataTable)Cmd.F<DataGridView>(f, "grColumns").DataSource;
-                    reloaded = new[] { Cmd.F<No1TextBox>(f, "txtSql").Text.Substring(0, 18), cols.Rows[0]["CAPTION"], cols.Rows[1]["CAPTION"], cols.Rows[1]["WIDTH"] };
+                    reloaded = new[] { Cmd.F<No1TextBox>(f, "txtSql").Text.Substring(0, 18), cols.Rows[0]["CAPTION"], cols.Rows[1]["CAPTION"], cols.Rows[1]["WIDTH"],
+                        Cmd.F<DataGridView>(f, "grColumns").Rows[0].Cells["colRefTable"].Value };
                     return DialogResult.Cancel;
                 };
                 TestHost.Find<ToolStrip>(page).Single().Items.Cast<ToolStripItem>().Single(i => i.Text == "Sửa").PerformClick();
-                Assert.Equal(new object[] { "SELECT NAME AS TEN", "Tên", "Gấp đôi", 123 }, reloaded);
+                Assert.Equal(new object[] { "SELECT NAME AS TEN", "Tên", "Gấp đôi", 123, "SUSER" }, reloaded);
                 Assert.Empty(TestHost.Messages);
             }
             finally
@@ -247,9 +249,16 @@ namespace Reporting.Tests
             try
             {
                 Cmd.Send("ShowDesigner", "", "SREPORT", "TEMPLATE", id, "Thiết kế", Cmd.Vars(), Modal);
-                Cmd.Designed("Thiết kế", out page).Text = "Mới";
+                TextObject text = Cmd.Designed("Thiết kế", out page);
+                text.Text = "Mới";
+                // Alone in the title, it spans the whole row in the web template.
+                ReportPage rp = (ReportPage)text.Report.Pages[0];
+                rp.ReportTitle = new ReportTitleBand { Height = 20 };
+                text.Parent = rp.ReportTitle;
+                text.Width = 100;
                 Cmd.F<ToolStripButton>(page, "tsbSave").PerformClick();
                 Assert.Equal("Mới", Cmd.TextIn((byte[])Config.Db.GetFirstField("SELECT TEMPLATE FROM SREPORT WHERE ID = '" + id + "'")));
+                Assert.Contains("\"ExcelFullSpan\":true", (string)Config.Db.GetFirstField("SELECT WEBTEMPLATE FROM SREPORT WHERE ID = '" + id + "'"));
 
                 Cmd.Send("ShowDesignerFromFile", "", file, "Thiết kế tệp", Cmd.Vars(), Modal);
                 Cmd.Designed("Thiết kế tệp", out page).Text = "Tệp mới";
@@ -323,9 +332,16 @@ namespace Reporting.Tests
                 viewer.Close();
 
                 string title = null;
-                TestHost.WhenShown<Classes.No1DataGridPrinter>(d => { title = d.txtTitle.Text; d.CancelButton.PerformClick(); });
+                Classes.No1DataGridPrinter kept = null;
+                TestHost.WhenShown<Classes.No1DataGridPrinter>(d => { title = d.txtTitle.Text; kept = d; d.CancelButton.PerformClick(); });
                 Cmd.Send("PrintDataGridView", grid.GridView);
                 Assert.Equal("Danh sách hàng", title);
+                // Once disposed, the grid's dialog is made again.
+                kept.Dispose();
+                Classes.No1DataGridPrinter again = null;
+                TestHost.WhenShown<Classes.No1DataGridPrinter>(d => { again = d; d.CancelButton.PerformClick(); });
+                Cmd.Send("PrintDataGridView", grid.GridView);
+                Assert.NotSame(kept, again);
                 TestHost.Pump(300);
                 Assert.Empty(Application.OpenForms.OfType<ReportViewer>());
             }

@@ -117,7 +117,7 @@ namespace Reporting.Tests
             TestHost.Reset();
             Report tpl = D.Template();
             D.Cells(tpl, "t3")[0].Text = "";
-            tpl.Pages[0].ReportTitle.AddChild(new TextObject() { Name = "a", Text = "[Tên khách hàng] [Tên doanh nghiệp] [@FromDate]" });
+            tpl.Pages[0].ReportTitle.AddChild(new TextObject() { Name = "a", Text = "[Tên khách hàng] [Tên doanh nghiệp] [@FromDate] Tên doanh nghiệp" });
             tpl.Pages[0].ReportTitle.AddChild(new TextObject() { Name = "b", Top = 20, Text = "Kho: [Mã kho] [Table0.TENHANG] [Sum([Số lượng])]" });
             ReportDesigner des = D.Design(D.NewReport(Sql, tpl, D.Params("@FromDate", "DATE")));
             Report rpt = D.Designer(des).Report;
@@ -132,7 +132,7 @@ namespace Reporting.Tests
             });
             D.Click(des, "tsbSinhParam");
             Assert.Equal(new[] { "Tên khách hàng=TenKhachHang", "Mã kho=MaKho", "Số lượng=SoLuong" }, offered);
-            Assert.Equal("[TenKhachHang] [TenDoanhNghiep] [@FromDate]", ((TextObject)rpt.FindObject("a")).Text);
+            Assert.Equal("[TenKhachHang] [TenDoanhNghiep] [@FromDate] Tên doanh nghiệp", ((TextObject)rpt.FindObject("a")).Text);
             Assert.Equal("Kho: [MaKhoHang] [Table0.TENHANG] [Sum([SoLuong])]", ((TextObject)rpt.FindObject("b")).Text);
             Assert.Equal(new[] { "TenKhachHang", "MaKhoHang", "SoLuong" }, rpt.Dictionary.Parameters.Select(p => p.Name));
         }
@@ -168,9 +168,11 @@ namespace Reporting.Tests
         {
             TestHost.Reset();
             Report tpl = D.Template();
-            TextObject lbl = new TextObject() { Name = "lbl", Width = 200, Height = 20, Text = "Ngày [@Ngày lập] \"[Tên doanh nghiệp]\" [abc" };
+            TextObject lbl = new TextObject() { Name = "lbl", Top = 20, Width = 200, Height = 20, Text = "Ngày [@Ngày lập] \"[Tên doanh nghiệp]\" [abc" };
             lbl.Format = new CustomFormat() { Format = "dd/MM/yyyy HH:mm" };
             tpl.Pages[0].ReportTitle.AddChild(lbl);
+            // Right of t1's cell, so it does not span the row; lbl has no neighbour and does.
+            tpl.Pages[0].ReportTitle.AddChild(new TextObject() { Name = "lbl2", Left = 100, Width = 100, Height = 20, Text = "[[Table0.TENHANG] + \" \\ cái\"]" });
             D.Cells(tpl, "t3")[1].Text = "[[Đơn giá] * [Table0.SOLUONG]]";
             D.Cells(tpl, "t3")[2].Format = new CustomFormat() { Format = "n2" };
             D.Cells(tpl, "t4")[0].Text = "[TSOLUONG_NHOM]";
@@ -181,10 +183,12 @@ namespace Reporting.Tests
             D.Click(D.Design(id), "tsbSave");
 
             string json = (string)Config.Db.GetFirstField("SELECT WEBTEMPLATE FROM SREPORT WHERE ID = '" + id + "'");
+            Assert.Contains(D.Q("`ExcelFullSpan`:true},{`Top`:0,`Left`:100,"), json);
+            Assert.Contains(D.Q("`ExcelFullSpan`:false}],`Pictures`"), json);
             Assert.Contains(D.Q("`Text`:`Ngày {{VAR0}} \\`{{VAR1}}\\` `,"), json);
             Assert.Contains(D.Q("[{`name`:`VAR0`,`formula`:`DateFormat($param['Ngaylap'], 'd/m/Y H:i')`},{`name`:`VAR1`,`formula`:`$param['Tendoanhnghiep']`}]"), json);
             Assert.Contains(D.Q("`GroupField`:`NHOMHANG`,`PageWidth`:718,"), json);
-            foreach (string f in new[] { "$rowIndex", "$param['Dongia'] * $row['SOLUONG']", "NumberFormat($row['SOLUONG'],2)", "$total['TSOLUONG_NHOM']" })
+            foreach (string f in new[] { "$rowIndex", "$param['Dongia'] * $row['SOLUONG']", "NumberFormat($row['SOLUONG'],2)", "$total['TSOLUONG_NHOM']", "$row['TENHANG'] + \\\" \\\\ cái\\\"" })
             {
                 Assert.Contains(D.Q("{`name`:`VAR0`,`formula`:`" + f + "`}"), json);
             }
@@ -229,7 +233,7 @@ namespace Reporting.Tests
 
             Assert.Equal(new[] { "Warning: Mật khẩu không đúng" }, TestHost.Messages);
             Assert.Equal(new[] { "STT", "Tên hàng", "Số lượng" }, headers);
-            Assert.Equal("SELECT TENHANG, SOLUONG FROM|2", built);
+            Assert.Equal("SELECT NHOMHANG, TENHANG, SOLUONG FROM|2", built);
             string from = Config.Db.DbDate.AddDays(1 - Config.Db.DbDate.Day).ToString("dd/MM/yyyy");
             Assert.StartsWith("Công ty mẫu|", preview);
             Assert.Contains("|" + name.ToUpper() + "|@Từ ngày " + from + " @Đến ngày ", preview);
@@ -266,6 +270,27 @@ namespace Reporting.Tests
             string printed = D.Preview(() => D.Click(D.Design(row["ID"].ToString()), "tsbPreview"));
             Assert.Contains("|" + name.ToUpper() + "|STT|Tên hàng|Số lượng|Nhóm hàng: A|1|But|2|Tổng cộng|2|Nhóm hàng: B|1|Vo|3|Tổng cộng|3|TỔNG CỘNG|5|", printed);
             Assert.EndsWith("|Người lập|Giám đốc|(Ký, họ tên)|(Ký, họ tên)|Trang 1/1", printed);
+
+            // No STT and two group levels: the total is the first column, and each footer has its own.
+            name = D.Unique("Hai nhóm");
+            D.AddEdit(() => D.Tree(D.Manager()).DoAddItem(true), ae =>
+            {
+                D.F<No1TextBox>(ae, "txtNAME").Text = name;
+                D.QuickSetup(ae, false, "");
+                DataGridView cols = D.F<DataGridView>(ae, "grCols");
+                cols.Rows[0].Cells["colTieuDe"].Value = "";
+                cols.Rows[2].Cells["colGroup"].Value = true;
+                D.F<TextBox>(ae, "txtSql").Text = "SELECT * FROM (" + Sql + " UNION ALL SELECT 'A', 'Vo', 4 FROM RDB$DATABASE) ORDER BY 1, 2";
+                D.TestTab(ae);
+                TestHost.Invoke(ae, "lblGetData_LinkClicked", null, null);
+            });
+            row = Config.Db.GetTable("SELECT ID, TEMPLATE FROM SREPORT WHERE NAME = '" + name + "'").Rows[0];
+            Assert.Equal(new[] { "TSOLUONG_NHOM", "TSOLUONG_NHOM2", "TSOLUONG_TOTAL" }, D.Load((byte[])row["TEMPLATE"]).Dictionary.Totals.Select(t => t.Name));
+            ReportDesigner des = D.Design(row["ID"].ToString());
+            printed = D.Preview(() => D.Click(des, "tsbPreview"));
+            D.Click(des, "tsbSave");
+            Assert.Equal("Info: Dữ liệu đã được ghi thành công", TestHost.Messages.Last());
+            Assert.Contains("|Số lượng|Nhóm hàng: A|Tên hàng: But|2|2|Tên hàng: Vo|4|4|6|Nhóm hàng: B|Tên hàng: Vo|3|3|3|9|", printed);
         }
     }
 

@@ -77,7 +77,7 @@ namespace Reporting.Tests
             group.GroupFooter = Band<GroupFooterBand>(Text("Cộng [Tong]"));
             Report t = Template(Band<ReportTitleBand>(new PictureObject { Name = "ptLogo" }, Text("[Tên doanh nghiệp]"), Text("Từ [@FromDate] đến [@ToDate]"),
                 Text("[User đăng nhập]")), group);
-            t.Dictionary.Totals.Add(new Total { Name = "Tong", Expression = "[Table0.V]", PrintOn = group.GroupFooter });
+            t.Dictionary.Totals.Add(new Total { Name = "Tong", Expression = "[Table0.V]", PrintOn = group.GroupFooter, Evaluator = group.Data });
             string sql = "SELECT 'A' G, 'x' N, 10 V FROM RDB$DATABASE UNION ALL SELECT 'A', 'y', 5 FROM RDB$DATABASE UNION ALL SELECT 'B', 'z', 7 FROM RDB$DATABASE";
             AddReport("Chạy " + u, "", sql, t, "@FromDate;Từ;DATE", "@ToDate;Đến;DATE", "@Note" + u + ";Ghi chú;TEXT");
             FbCommand logo = Config.Db.GetCommand("UPDATE OR INSERT INTO SCONFIG (NAME, BLOBVALUE) VALUES ('Logo', @B) MATCHING (NAME)");
@@ -110,14 +110,15 @@ namespace Reporting.Tests
             Config.Db.ExecSql("INSERT INTO SIMAGE (ID, NAME) VALUES ('" + u + "2', 'Ảnh " + u + " 2')");
             Report t = Template(Data("Table0", Text("[Table0.NAME]")), Data("Table1", Text("Mã [Table1.MA]")));
             string sql = "SELECT NAME FROM SIMAGE WHERE @ANH AND NAME STARTING WITH 'Ảnh " + u + "' ORDER BY NAME\r\n"
-                + "<------------------------------------------------->\r\nSELECT CAST(@Ma" + u + " AS VARCHAR(20)) AS MA FROM RDB$DATABASE";
-            AddReport("Nhiều câu " + u, "", sql, t, "@ANH;Ảnh;ADVLOOKUP;SIMAGE", "@Ma" + u + ";Mã số;TEXT;;1");
+                + "<------------------------------------------------->\r\nSELECT CAST(@Ma" + u + " AS VARCHAR(20)) AS MA FROM RDB$DATABASE WHERE CAST(@Luc AS TIMESTAMP) IS NULL";
+            AddReport("Nhiều câu " + u, "", sql, t, "@ANH;Ảnh;ADVLOOKUP;SIMAGE", "@Ma" + u + ";Mã số;TEXT;;1", "@Luc;Lúc;DATETIME");
             ReportRunner r = Open();
             Select(r, "Nhiều câu " + u);
             Assert.Null(Run(r));
             Assert.Equal(new[] { "Warning: Mời bạn nhập thông tin [Mã số]" }, TestHost.Messages);
 
             Inputs(r)["@Ma" + u].EditValue = "M-" + u;
+            Inputs(r)["@Luc"].EditValue = null;
             Assert.Equal(new[] { "Ảnh " + u + " 1", "Ảnh " + u + " 2", "Mã M-" + u }, Run(r));
             Inputs(r)["@ANH"].EditValue = new List<string> { u + "2" };
             Assert.Equal(new[] { "Ảnh " + u + " 2", "Mã M-" + u }, Run(r));
