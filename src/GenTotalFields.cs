@@ -152,20 +152,13 @@ namespace Reporting
                     break;
                 }
             }
+            // One pass finds the first group footer and the first data band.
             BandBase groupFooter = null;
-            foreach (Base obj in rpt.AllObjects)
-            {
-                GroupHeaderBand group = obj as GroupHeaderBand;
-                if (group != null && group.GroupFooter != null)
-                {
-                    groupFooter = group.GroupFooter;
-                    break;
-                }
-            }
-
             DataBand dataBand = null;
             foreach (Base obj in rpt.AllObjects)
             {
+                GroupHeaderBand group = obj as GroupHeaderBand;
+                if (groupFooter == null && group != null) groupFooter = group.GroupFooter;
                 if (dataBand == null) dataBand = obj as DataBand;
             }
 
