@@ -51,13 +51,12 @@ namespace Reporting
                 {
                 }
             }
-            foreach (string var in SystemVars.Keys)
+            foreach (string name in SystemVars.Keys)
             {
-                object val = SystemVars[var];
-                SystemVariable sy = new SystemVariable();
-                sy.Name = var;
-                sy.Value = val;
-                rpt.Dictionary.SystemVariables.Add(sy);
+                SystemVariable variable = new SystemVariable();
+                variable.Name = name;
+                variable.Value = SystemVars[name];
+                rpt.Dictionary.SystemVariables.Add(variable);
             }
 
             PutLogo(rpt);
@@ -79,8 +78,7 @@ namespace Reporting
             {
                 rpt.PrintSettings.Printer = PrinterName;
                 rpt.PrintSettings.ShowDialog = false;
-                PrinterSettings printSettings = new PrinterSettings();
-                rpt.PrintSettings.PaperSource = printSettings.DefaultPageSettings.PaperSource.RawKind;
+                rpt.PrintSettings.PaperSource = new PrinterSettings().DefaultPageSettings.PaperSource.RawKind;
                 InternalUtils.ApplyNumFormat(rpt);
                 rpt.Prepare();
                 rpt.PrintPrepared();
@@ -145,8 +143,7 @@ namespace Reporting
 
             stream.Seek(0, System.IO.SeekOrigin.Begin);
             rtb.LoadFile(stream, RichTextBoxStreamType.RichText);
-            RichTextBoxPrintHelper helper = new RichTextBoxPrintHelper(rtb);
-            helper.PrintRTF();
+            new RichTextBoxPrintHelper(rtb).PrintRTF();
             rtb.Dispose();
         }
 
@@ -164,13 +161,13 @@ namespace Reporting
                     byte[] data = (byte[]) dr["BLOBVALUE"];
                     if (data.Length > 0)
                     {
-                        object ht= rpt.FindObject("ptLogo");
-                        if (ht != null && ht is PictureObject)
+                        object logo = rpt.FindObject("ptLogo");
+                        if (logo != null && logo is PictureObject)
                         {
-                            PictureObject p = ht as PictureObject;
+                            PictureObject picture = logo as PictureObject;
                             MemoryStream s = new MemoryStream(data);
                             s.Seek(0, System.IO.SeekOrigin.Begin);
-                            p.Image = Image.FromStream(s);
+                            picture.Image = Image.FromStream(s);
                         }
                     }
                 }
@@ -254,44 +251,44 @@ namespace Reporting
             // disposed.
             if (hstPrint == null) hstPrint = new Hashtable();
 
-            No1DataGridPrinter frInputDataReportGridview = hstPrint[gridview] as No1DataGridPrinter;
-            if (frInputDataReportGridview == null || frInputDataReportGridview.IsDisposed)
+            No1DataGridPrinter printer = hstPrint[gridview] as No1DataGridPrinter;
+            if (printer == null || printer.IsDisposed)
             {
-                frInputDataReportGridview = new No1DataGridPrinter(gridview);
-                hstPrint[gridview] = frInputDataReportGridview;
+                printer = new No1DataGridPrinter(gridview);
+                hstPrint[gridview] = printer;
             }
 
-            if (frInputDataReportGridview.ShowDialog() == DialogResult.OK)
+            if (printer.ShowDialog() == DialogResult.OK)
             {
-                string title = frInputDataReportGridview.Titlte;
+                string title = printer.Title;
 
                 Report rpt = new Report();
-                DataTable datamap = frInputDataReportGridview.DataTable;
+                DataTable table = printer.DataTable;
 
-                DataSet ds = datamap.DataSet;
+                DataSet ds = table.DataSet;
                 // A DataTable can belong to only one DataSet. It is wrapped in a new one only when
                 // it has none, because adding a table that already has an owner throws.
                 if (ds == null)
                 {
                     ds = new DataSet("NewDataset");
-                    ds.Tables.Add(datamap);
+                    ds.Tables.Add(table);
                 }
 
                 rpt.RegisterData(ds);
                 // The table is registered but only switched on here, so that the data band below
                 // can bind to it by name.
-                rpt.GetDataSource(datamap.TableName).Enabled = true;
+                rpt.GetDataSource(table.TableName).Enabled = true;
 
                 ReportPage reportPage = new ReportPage();
                 // The dialog margins are multiplied by 10 before they become page margins, so a
                 // dialog value of 2 becomes a 20 millimetre margin.
-                reportPage.LeftMargin = frInputDataReportGridview.LeftMargin*10;
-                reportPage.TopMargin = frInputDataReportGridview.TopMargin * 10;
-                reportPage.RightMargin = frInputDataReportGridview.RightMargin * 10;
-                reportPage.BottomMargin = frInputDataReportGridview.BottomMargin * 10;
+                reportPage.LeftMargin = printer.LeftMargin*10;
+                reportPage.TopMargin = printer.TopMargin * 10;
+                reportPage.RightMargin = printer.RightMargin * 10;
+                reportPage.BottomMargin = printer.BottomMargin * 10;
 
                 rpt.Pages.Add(reportPage);
-                if (!frInputDataReportGridview.Portrait) reportPage.Landscape = true;
+                if (!printer.Portrait) reportPage.Landscape = true;
                 reportPage.CreateUniqueName();
 
                 reportPage.ReportTitle = new ReportTitleBand();
@@ -301,8 +298,8 @@ namespace Reporting
 
                 // When row numbers are printed they take column 0, and every grid column moves one
                 // index to the right.
-                int ktStt = frInputDataReportGridview.PrintSTT ? 1 : 0;
-                float widthOfStt = frInputDataReportGridview.PrintSTT ? 10 : 0;
+                int ktStt = printer.PrintSTT ? 1 : 0;
+                float widthOfStt = printer.PrintSTT ? 10 : 0;
 
                 // Printable width in millimetres: paper width minus both margins, minus 10 when
                 // the row-number column is printed. For example, 210 paper width, 20 and 20
@@ -323,134 +320,131 @@ namespace Reporting
                 reportPage.Bands.Add(dataBand);
                 dataBand.CanGrow = true;
                 dataBand.CreateUniqueName();
-                dataBand.DataSource = rpt.GetDataSource(datamap.TableName);
+                dataBand.DataSource = rpt.GetDataSource(table.TableName);
                 dataBand.Height = Units.Centimeters*0.5f;
 
                 PageFooterBand footerBand = new PageFooterBand();
                 footerBand.Height = Units.Centimeters*0.5f;
-                TextObject textpage = new TextObject();
-                textpage.Parent = footerBand;
-                textpage.CreateUniqueName();
+                TextObject companyText = new TextObject();
+                companyText.Parent = footerBand;
+                companyText.CreateUniqueName();
                 // The company name stops 55 mm short of the printable width, which leaves room for
                 // the page counter placed in the last 37.5 mm.
-                textpage.Bounds = new RectangleF(0, 0, Units.Millimeters*(width - 55), Units.Centimeters*0.5f);
-                textpage.Font = new Font("Arial", 9, FontStyle.Regular);
-                textpage.Text = DbMapping.SystemConfig.CompanyName;
+                companyText.Bounds = new RectangleF(0, 0, Units.Millimeters*(width - 55), Units.Centimeters*0.5f);
+                companyText.Font = new Font("Arial", 9, FontStyle.Regular);
+                companyText.Text = DbMapping.SystemConfig.CompanyName;
 
-                TextObject textpage2 = new TextObject();
-                textpage2.Parent = footerBand;
-                textpage2.CreateUniqueName();
-                textpage2.Bounds = new RectangleF(Units.Millimeters*(width - 37.5f), 0, Units.Millimeters*37.5f,
+                TextObject pageText = new TextObject();
+                pageText.Parent = footerBand;
+                pageText.CreateUniqueName();
+                pageText.Bounds = new RectangleF(Units.Millimeters*(width - 37.5f), 0, Units.Millimeters*37.5f,
                                                 Units.Centimeters*0.5f);
-                textpage2.Font = new Font("Arial", 9, FontStyle.Italic);
+                pageText.Font = new Font("Arial", 9, FontStyle.Italic);
                 // FastReport replaces the bracketed macros with the current page number and the
                 // page count when the report is prepared.
-                textpage2.Text = "Trang [Page#]/[TotalPages#]";
-                textpage2.HorzAlign = HorzAlign.Right;
+                pageText.Text = "Trang [Page#]/[TotalPages#]";
+                pageText.HorzAlign = HorzAlign.Right;
 
                 reportPage.PageFooter = footerBand;
 
-                List<DataGridViewColumn> list = frInputDataReportGridview.VisibleColumns;
+                List<DataGridViewColumn> columns = printer.VisibleColumns;
 
-                float maxWidth = 0;
                 int totalWidth = 0;
-                for (int i = 0; i < list.Count; i++)
+                for (int i = 0; i < columns.Count; i++)
                 {
-                    DataGridViewColumn dc = list[i];
-                    totalWidth += dc.Width;
+                    totalWidth += columns[i].Width;
                 }
 
                 //define table objects
-                TableObject dataTable = new TableObject();
-                dataTable.RowCount = 1;
+                TableObject dataTableObject = new TableObject();
+                dataTableObject.RowCount = 1;
                 // Each table has one template row that the data band repeats once per record. The
                 // extra column holds the row number.
-                dataTable.ColumnCount = list.Count + ktStt;
-                dataTable.CreateUniqueName();
-                dataTable.Parent = dataBand;
-                dataTable.Left = 0;
-                dataTable.Width = Units.Millimeters * width;
+                dataTableObject.ColumnCount = columns.Count + ktStt;
+                dataTableObject.CreateUniqueName();
+                dataTableObject.Parent = dataBand;
+                dataTableObject.Left = 0;
+                dataTableObject.Width = Units.Millimeters * width;
 
 
-                PageHeaderBand headerTable = new PageHeaderBand();
-                reportPage.PageHeader = headerTable;
-                headerTable.Height = Units.Millimeters * 5;
-                headerTable.CanGrow = true;
-                headerTable.CreateUniqueName();
+                PageHeaderBand headerBand = new PageHeaderBand();
+                reportPage.PageHeader = headerBand;
+                headerBand.Height = Units.Millimeters * 5;
+                headerBand.CanGrow = true;
+                headerBand.CreateUniqueName();
 
                 TableObject headerTableObject = new TableObject();
                 headerTableObject.RowCount = 1;
-                headerTableObject.ColumnCount = list.Count + ktStt;
+                headerTableObject.ColumnCount = columns.Count + ktStt;
                 headerTableObject.CreateUniqueName();
-                headerTableObject.Parent = headerTable;
+                headerTableObject.Parent = headerBand;
 
                 // The header table copies the data table's position and size, and each column
                 // width below is copied too, so the header cells line up over the data cells on
                 // every page.
-                headerTableObject.Left = dataTable.Left;
-                headerTableObject.Height = dataTable.Height;
-                headerTableObject.Width = dataTable.Width;
+                headerTableObject.Left = dataTableObject.Left;
+                headerTableObject.Height = dataTableObject.Height;
+                headerTableObject.Width = dataTableObject.Width;
 
-                if (frInputDataReportGridview.PrintSTT)
+                if (printer.PrintSTT)
                 {
                     // The row-number column has a fixed width of 40, and the header cell takes the
                     // same width.
-                    dataTable.Columns[0].Width = 40;
-                    dataTable.Rows[0].AutoSize = true;
-                    dataTable.Rows[0][0].Border.Lines = BorderLines.All;
-                    dataTable.Rows[0][0].Border.Color = Color.LightGray;
-                    ((TableCell)dataTable.Rows[0][0]).HorzAlign = HorzAlign.Center;
-                    ((TableCell)dataTable.Rows[0][0]).Text = "[Row#]";
+                    dataTableObject.Columns[0].Width = 40;
+                    dataTableObject.Rows[0].AutoSize = true;
+                    dataTableObject.Rows[0][0].Border.Lines = BorderLines.All;
+                    dataTableObject.Rows[0][0].Border.Color = Color.LightGray;
+                    dataTableObject.Rows[0][0].HorzAlign = HorzAlign.Center;
+                    dataTableObject.Rows[0][0].Text = "[Row#]";
 
-                    headerTableObject.Columns[0].Width = dataTable.Columns[0].Width;
-                    ((TableCell)headerTableObject.Rows[0][0]).Text = "STT";
+                    headerTableObject.Columns[0].Width = dataTableObject.Columns[0].Width;
+                    headerTableObject.Rows[0][0].Text = "STT";
                     headerTableObject.Rows[0][0].Border.Lines = BorderLines.All;
                     headerTableObject.Rows[0].AutoSize = true;
                     headerTableObject.Rows[0][0].Fill = new GlassFill(Color.Silver, 0.2f, true);
                     headerTableObject.Rows[0][0].Border.Color = Color.LightGray;
-                    ((TableCell)headerTableObject.Rows[0][0]).HorzAlign = HorzAlign.Center;
-                    ((TableCell)headerTableObject.Rows[0][0]).VertAlign = VertAlign.Center;
-                    ((TableCell)headerTableObject.Rows[0][0]).Font = new Font(((TableCell)headerTableObject.Rows[0][0]).Font,
+                    headerTableObject.Rows[0][0].HorzAlign = HorzAlign.Center;
+                    headerTableObject.Rows[0][0].VertAlign = VertAlign.Center;
+                    headerTableObject.Rows[0][0].Font = new Font(headerTableObject.Rows[0][0].Font,
                                                            FontStyle.Bold);
 
                 }
 
-                for (int i = 0; i < list.Count; i++)
+                for (int i = 0; i < columns.Count; i++)
                 {
-                    DataGridViewColumn dc = list[i];
+                    DataGridViewColumn dc = columns[i];
                    
                     // Each column gets a share of the printable width in proportion to its
                     // on-screen pixel width. For example, grid widths 100 and 300 with width 160
                     // give 40 and 120 millimetres, so the columns always add up to the full
                     // printable width.
                     float colWidth = dc.Width*width/totalWidth;
-                    maxWidth += colWidth;
                     int colindex = i + ktStt;
-                    dataTable.Columns[colindex].Width = Units.Millimeters * colWidth;
-                    dataTable.Rows[0].AutoSize = true;
-                    dataTable.Rows[0][colindex].Border.Lines = BorderLines.All;
-                    dataTable.Rows[0][colindex].Border.Color = Color.LightGray;
-                    ((TableCell)dataTable.Rows[0][colindex]).Text = "[" + datamap.TableName + "." + dc.DataPropertyName + "]";
+                    dataTableObject.Columns[colindex].Width = Units.Millimeters * colWidth;
+                    dataTableObject.Rows[0].AutoSize = true;
+                    dataTableObject.Rows[0][colindex].Border.Lines = BorderLines.All;
+                    dataTableObject.Rows[0][colindex].Border.Color = Color.LightGray;
+                    dataTableObject.Rows[0][colindex].Text = "[" + table.TableName + "." + dc.DataPropertyName + "]";
 
-                    headerTableObject.Columns[colindex].Width = dataTable.Columns[colindex].Width;
-                    ((TableCell)headerTableObject.Rows[0][colindex]).Text = dc.HeaderText;
+                    headerTableObject.Columns[colindex].Width = dataTableObject.Columns[colindex].Width;
+                    headerTableObject.Rows[0][colindex].Text = dc.HeaderText;
                     headerTableObject.Rows[0][colindex].Border.Lines = BorderLines.All;
                     headerTableObject.Rows[0].AutoSize = true;
                     headerTableObject.Rows[0][colindex].Fill = new GlassFill(Color.Silver, 0.2f, true);
                     headerTableObject.Rows[0][colindex].Border.Color = Color.LightGray;
-                    ((TableCell)headerTableObject.Rows[0][colindex]).HorzAlign = HorzAlign.Center;
-                    ((TableCell)headerTableObject.Rows[0][colindex]).VertAlign = VertAlign.Center;
-                    ((TableCell)headerTableObject.Rows[0][colindex]).Font = new Font(((TableCell)headerTableObject.Rows[0][colindex]).Font,
+                    headerTableObject.Rows[0][colindex].HorzAlign = HorzAlign.Center;
+                    headerTableObject.Rows[0][colindex].VertAlign = VertAlign.Center;
+                    headerTableObject.Rows[0][colindex].Font = new Font(headerTableObject.Rows[0][colindex].Font,
                                                            FontStyle.Bold);
 
 
 
                 }
 
-                ReportViewer fm = new ReportViewer(rpt);
+                ReportViewer viewer = new ReportViewer(rpt);
                 // The viewer is modeless, so the method returns while the preview stays open.
-                fm.Show();
-                fm.BringToFront();
+                viewer.Show();
+                viewer.BringToFront();
 
 
             }

@@ -56,7 +56,7 @@ namespace Reporting.Classes
             }
         }
 
-        internal string Titlte
+        internal string Title
         {
             get { return txtTitle.Text; }
         }
