@@ -50,7 +50,7 @@ namespace Reporting
             this.kryptonWrapLabel4 = new ComponentFactory.Krypton.Toolkit.KryptonWrapLabel();
             this.kryptonPanel2 = new ComponentFactory.Krypton.Toolkit.KryptonPanel();
             this.kryptonGroupBox1 = new ComponentFactory.Krypton.Toolkit.KryptonGroupBox();
-            this.btnCloseFolder = new ComponentFactory.Krypton.Toolkit.KryptonButton();
+            this.btnDatePresets = new ComponentFactory.Krypton.Toolkit.KryptonButton();
             this.pnParam = new ComponentFactory.Krypton.Toolkit.KryptonPanel();
             this.toolStrip1 = new System.Windows.Forms.ToolStrip();
             this.tsbDesign = new System.Windows.Forms.ToolStripButton();
@@ -374,24 +374,24 @@ namespace Reporting
             // 
             // kryptonGroupBox1.Panel
             // 
-            this.kryptonGroupBox1.Panel.Controls.Add(this.btnCloseFolder);
+            this.kryptonGroupBox1.Panel.Controls.Add(this.btnDatePresets);
             this.kryptonGroupBox1.Panel.Controls.Add(this.pnParam);
             this.kryptonGroupBox1.Size = new System.Drawing.Size(299, 223);
             this.kryptonGroupBox1.TabIndex = 5;
             this.kryptonGroupBox1.Values.Heading = "Tham số báo cáo";
             // 
-            // btnCloseFolder
+            // btnDatePresets
             // 
-            this.btnCloseFolder.Anchor = ((System.Windows.Forms.AnchorStyles)((System.Windows.Forms.AnchorStyles.Top | System.Windows.Forms.AnchorStyles.Right)));
-            this.btnCloseFolder.ButtonStyle = ComponentFactory.Krypton.Toolkit.ButtonStyle.LowProfile;
-            this.btnCloseFolder.Location = new System.Drawing.Point(269, 5);
-            this.btnCloseFolder.Name = "btnCloseFolder";
-            this.btnCloseFolder.Size = new System.Drawing.Size(22, 22);
-            this.btnCloseFolder.TabIndex = 21;
-            this.btnCloseFolder.Values.Image = ((System.Drawing.Image)(resources.GetObject("btnCloseFolder.Values.Image")));
-            this.btnCloseFolder.Values.Text = "";
-            this.btnCloseFolder.Visible = false;
-            this.btnCloseFolder.Click += new System.EventHandler(this.btnCloseFolder_Click);
+            this.btnDatePresets.Anchor = ((System.Windows.Forms.AnchorStyles)((System.Windows.Forms.AnchorStyles.Top | System.Windows.Forms.AnchorStyles.Right)));
+            this.btnDatePresets.ButtonStyle = ComponentFactory.Krypton.Toolkit.ButtonStyle.LowProfile;
+            this.btnDatePresets.Location = new System.Drawing.Point(269, 5);
+            this.btnDatePresets.Name = "btnDatePresets";
+            this.btnDatePresets.Size = new System.Drawing.Size(22, 22);
+            this.btnDatePresets.TabIndex = 21;
+            this.btnDatePresets.Values.Image = ((System.Drawing.Image)(resources.GetObject("btnDatePresets.Values.Image")));
+            this.btnDatePresets.Values.Text = "";
+            this.btnDatePresets.Visible = false;
+            this.btnDatePresets.Click += new System.EventHandler(this.btnCloseFolder_Click);
             // 
             // pnParam
             // 
@@ -670,7 +670,7 @@ namespace Reporting
         private ComponentFactory.Krypton.Toolkit.KryptonGroupBox kryptonGroupBox2;
         private ComponentFactory.Krypton.Toolkit.KryptonPanel kryptonPanel2;
         private ComponentFactory.Krypton.Toolkit.KryptonWrapLabel kryptonWrapLabel6;
-        private ComponentFactory.Krypton.Toolkit.KryptonButton btnCloseFolder;
+        private ComponentFactory.Krypton.Toolkit.KryptonButton btnDatePresets;
         private System.Windows.Forms.ContextMenuStrip contextMenuStrip1;
         private System.Windows.Forms.ToolStripMenuItem hômNayToolStripMenuItem;
         private System.Windows.Forms.ToolStripMenuItem hômQuaToolStripMenuItem;

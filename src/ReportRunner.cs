@@ -139,7 +139,7 @@ namespace Reporting
         {
             // An empty or null ID (nothing selected) changes nothing.
             if (string.IsNullOrEmpty(ID)) return;
-            btnCloseFolder.Visible = false;
+            btnDatePresets.Visible = false;
             DbMapping.SREPORTRow r = new DbMapping.SREPORTRow(ID);
             // Refocusing the same report keeps its controls and the values typed in them.
             // dataChanged, set when the tree's data changes, forces a rebuild.
@@ -169,20 +169,20 @@ namespace Reporting
                 {
                     if (ctl is No1DatePicker)
                     {
-                        (ctl as Control).Width -= btnCloseFolder.Width + 5;
+                        (ctl as Control).Width -= btnDatePresets.Width + 5;
                         if (first)
                         {
-                            btnCloseFolder.Top = (ctl as Control).Top;
-                            btnCloseFolder.Left = (ctl as Control).Left + (ctl as Control).Width + 5;
+                            btnDatePresets.Top = (ctl as Control).Top;
+                            btnDatePresets.Left = (ctl as Control).Left + (ctl as Control).Width + 5;
                             first = false;
                         }
                     }
                 }
-                btnCloseFolder.Visible = true;
+                btnDatePresets.Visible = true;
             }
             else
             {
-                btnCloseFolder.Visible = false;
+                btnDatePresets.Visible = false;
             }
             // Design and run become enabled only after a report has loaded.
             tsbDesign.Enabled = true;
@@ -364,13 +364,13 @@ namespace Reporting
         internal static void AddSystemVar(FastReport.Report report, Dictionary<DataRow, INo1Control> lstControls, bool design)
         {
             var cmd = Config.Db.GetCommand("");
-            foreach (var oldRow in lstControls.Keys)
+            foreach (var row in lstControls.Keys)
             {
                 var par = new FastReport.Data.SystemVariable();
-                par.Name = oldRow["Name"].ToString();
-                var oldControl = oldRow["Control"].ToString();
-                var edit = lstControls[oldRow];
-                switch (oldControl)
+                par.Name = row["Name"].ToString();
+                var controlType = row["Control"].ToString();
+                var edit = lstControls[row];
+                switch (controlType)
                 {
                     case "DECIMAL":
                     case "INT":
@@ -406,23 +406,22 @@ namespace Reporting
                         break;
                     case "LOOKUP":
                     case "CUSTOMLOOKUP":
-                        var lkue = edit;
                         // An empty lookup shows the fixed text. Otherwise NAME is fetched from the
                         // table named in the TABLE column, with the identifier quoted and inner
                         // quotes doubled. No matching row gives empty text.
-                        if (lkue.EditValue == null || lkue.EditValue.ToString().Length == 0) par.Value = "Tất cả";
+                        if (edit.EditValue == null || edit.EditValue.ToString().Length == 0) par.Value = "Tất cả";
                         else
                         {
-                            var table = oldRow["TABLE"].ToString();
+                            var table = row["TABLE"].ToString();
                             var lookupCmd = Config.Db.GetCommand("SELECT NAME FROM \"" + table.Replace("\"", "\"\"") + "\" WHERE ID = @ID");
-                            lookupCmd.Parameters.Add("@ID", FirebirdSql.Data.FirebirdClient.FbDbType.VarChar).Value = lkue.EditValue.ToString();
+                            lookupCmd.Parameters.Add("@ID", FirebirdSql.Data.FirebirdClient.FbDbType.VarChar).Value = edit.EditValue.ToString();
                             var re = Config.Db.GetFirstField(lookupCmd);
                             if (re == null) par.Value = "";
                             else par.Value = re.ToString();
                         }
                         // The SQL parameter gets an empty string, never null, when nothing is
                         // chosen.
-                        cmd.Parameters.Add(par.Name, FirebirdSql.Data.FirebirdClient.FbDbType.VarChar).Value = lkue.EditValue == null ? "" : lkue.EditValue.ToString();
+                        cmd.Parameters.Add(par.Name, FirebirdSql.Data.FirebirdClient.FbDbType.VarChar).Value = edit.EditValue == null ? "" : edit.EditValue.ToString();
                         break;
                 }
                 report.Dictionary.SystemVariables.Add(par);
@@ -545,15 +544,15 @@ namespace Reporting
                     foreach (TreeNode n in lst)
                     {
                         string id = tvReport.GetID(n);
-                        string du = n.Text + ".rp";
+                        string fileName = n.Text + ".rp";
                         // Characters invalid in a file name become '_'. Reports with the same text
                         // map to one file, and the later export replaces the earlier one.
                         foreach (char c in System.IO.Path.GetInvalidFileNameChars())
                         {
-                            du = du.Replace(c, '_');
+                            fileName = fileName.Replace(c, '_');
                         }
-                        du = fd.SelectedPath + "\\" + du;
-                        ExportReport(id, du);
+                        fileName = fd.SelectedPath + "\\" + fileName;
+                        ExportReport(id, fileName);
                     }
                 }
                 catch (Exception ex)
@@ -708,12 +707,12 @@ namespace Reporting
                             string folder = br.ReadString();
                             // Each byte block is read by its stored length, mirroring
                             // ExportReport.
-                            int les = br.ReadInt32();
-                            byte[] sql = br.ReadBytes(les);
-                            int letp = br.ReadInt32();
-                            byte[] tpl = br.ReadBytes(letp);
-                            int lep = br.ReadInt32();
-                            byte[] param = br.ReadBytes(lep);
+                            int sqlLength = br.ReadInt32();
+                            byte[] sql = br.ReadBytes(sqlLength);
+                            int templateLength = br.ReadInt32();
+                            byte[] tpl = br.ReadBytes(templateLength);
+                            int paramsLength = br.ReadInt32();
+                            byte[] param = br.ReadBytes(paramsLength);
                             string img = br.ReadString();
                             // Kiểm tra xem đã có chưa
                             if (DbUtils.IsDataExists("SREPORT", "NAME", name, ""))
@@ -723,8 +722,8 @@ namespace Reporting
                                 if (Msg.ShowYesNo("Báo cáo này đã tồn tại, bạn có muốn cài đặt nữa không?") != DialogResult.Yes) return;
                             }
                             // Tạo thư mục
-                            var valof = Config.Db.GetFirstField("SELECT ID FROM SREPORT WHERE NAME = '" + folder.Replace("'", "''") + "'");
-                            if (valof == null || valof == DBNull.Value)
+                            var folderID = Config.Db.GetFirstField("SELECT ID FROM SREPORT WHERE NAME = '" + folder.Replace("'", "''") + "'");
+                            if (folderID == null || folderID == DBNull.Value)
                             {
                                 var sort = No1TreeTable.GetSortOrder("", "SREPORT");
                                 var folderRow = new DbMapping.SREPORTRow();
@@ -733,15 +732,15 @@ namespace Reporting
                                 folderRow.AUTOID = DbUtils.GetMaxAutoID("SREPORT");
                                 folderRow.SORTORDER = sort;
                                 folderRow.Update();
-                                valof = folderRow.ID;
+                                folderID = folderRow.ID;
                             }
-                            var sort1 = No1TreeTable.GetSortOrder(valof.ToString(), "SREPORT");
+                            var sort1 = No1TreeTable.GetSortOrder(folderID.ToString(), "SREPORT");
                             var row = new DbMapping.SREPORTRow();
                             row.ITEMTYPE = (int)TreeItemType.DATA;
                             row.NAME = name;
                             row.AUTOID = DbUtils.GetMaxAutoID("SREPORT");
-                            var p = new DbMapping.SREPORTRow(valof.ToString());
-                            row.PARENTID = valof.ToString();
+                            var p = new DbMapping.SREPORTRow(folderID.ToString());
+                            row.PARENTID = folderID.ToString();
                             // For example, a parent with AUTOID 12 gives "12:".
                             row.PARENTDIR = p.AUTOID + ":";
                             row.SORTORDER = sort1;
@@ -797,7 +796,7 @@ namespace Reporting
             try
             {
                 // Opens the preset menu just below the button.
-                contextMenuStrip1.Show(btnCloseFolder.PointToScreen(new Point(0, btnCloseFolder.Height)));
+                contextMenuStrip1.Show(btnDatePresets.PointToScreen(new Point(0, btnDatePresets.Height)));
             }
             catch
             { }
@@ -817,14 +816,14 @@ namespace Reporting
         private void SetEditValue(DateTime tuNgay, DateTime denNgay)
         {
             if (lstControls == null) return;
-            foreach (var name in lstControls.Keys)
+            foreach (var row in lstControls.Keys)
             {
-                var edit = lstControls[name];
+                var edit = lstControls[row];
                 if (edit is No1DatePicker)
                 {
-                    if (name["NAME"].ToString() == "@FromDate")
+                    if (row["NAME"].ToString() == "@FromDate")
                         edit.EditValue = tuNgay;
-                    if (name["NAME"].ToString() == "@ToDate")
+                    if (row["NAME"].ToString() == "@ToDate")
                         edit.EditValue = denNgay;
                 }
             }
@@ -872,17 +871,17 @@ namespace Reporting
 
         private void quýNàyToolStripMenuItem_Click(object sender, EventArgs e)
         {
-            var thisYear = Config.Db.DbDate;
+            var today = Config.Db.DbDate;
             // For example, May (month 5): (5-1)/3*3+1 = 4, giving 1 Apr to 30 Jun.
-            var quarter = new DateTime(thisYear.Year, (thisYear.Month - 1) / 3 * 3 + 1, 1);
+            var quarter = new DateTime(today.Year, (today.Month - 1) / 3 * 3 + 1, 1);
             SetEditValue(quarter, quarter.AddMonths(3).AddDays(-1));
         }
 
         private void quýTrướcToolStripMenuItem_Click(object sender, EventArgs e)
         {
-            var thisYear = Config.Db.DbDate;
+            var today = Config.Db.DbDate;
             // AddMonths crosses the year. For example, Feb 2024 gives 1 Oct to 31 Dec 2023.
-            var quarter = new DateTime(thisYear.Year, (thisYear.Month - 1) / 3 * 3 + 1, 1).AddMonths(-3);
+            var quarter = new DateTime(today.Year, (today.Month - 1) / 3 * 3 + 1, 1).AddMonths(-3);
             SetEditValue(quarter, quarter.AddMonths(3).AddDays(-1));
         }
 

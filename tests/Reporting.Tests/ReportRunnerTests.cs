@@ -18,7 +18,7 @@ using static Reporting.Tests.Runner;
 
 namespace Reporting.Tests
 {
-    /// <summary>Jobs 3, 4, 7 and 8: the report manager page, running reports, tree work, .rp files.</summary>
+    /// <summary>The report manager page, running reports, tree work and .rp files.</summary>
     public class ReportRunnerTests
     {
         [Fact]
@@ -39,7 +39,7 @@ namespace Reporting.Tests
             DateTime db = Config.Db.DbDate;
             Func<object[]> values = () => Inputs(r).Values.Select(c => c.EditValue).ToArray();
             Assert.Equal(new object[] { db.AddDays(1 - db.Day), db, (decimal)DateTime.Today.Year, (decimal)DateTime.Today.Month }, values());
-            Assert.True(F<Control>(r, "btnCloseFolder").Visible);
+            Assert.True(F<Control>(r, "btnDatePresets").Visible);
 
             ToolStripItemCollection menu = F<ContextMenuStrip>(r, "contextMenuStrip1").Items;
             ToolStripMenuItem months = Item(menu, "Tháng");
@@ -50,7 +50,7 @@ namespace Reporting.Tests
             DateTime q = new DateTime(db.Year, (db.Month - 1) / 3 * 3 + 1, 1).AddMonths(-3);
             Assert.Equal(new object[] { q, q.AddMonths(3).AddDays(-1) }, values().Take(2));
             Select(r, "Một ngày " + u);
-            Assert.False(F<Control>(r, "btnCloseFolder").Visible);
+            Assert.False(F<Control>(r, "btnDatePresets").Visible);
         }
 
         [Fact]
