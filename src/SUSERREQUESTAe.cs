@@ -795,8 +795,8 @@ namespace Reporting
             dtParam.WriteXml(sw);
             mapper[DbMapping.SUSERREQUESTInfo.COLUMNINFO].Value = ConvertTo.ByteArr(sw.ToString());
             sw = new StringWriter();
-            dtParam = grColumns.DataSource as DataTable;
-            dtParam.WriteXml(sw);
+            DataTable dtColumns = grColumns.DataSource as DataTable;
+            dtColumns.WriteXml(sw);
             mapper[DbMapping.SUSERREQUESTInfo.SAYCAPTION].Value = ConvertTo.ByteArr(sw.ToString());
             // The dialog closes with OK only when the manager's update succeeds. On failure it
             // stays open with the user's edits.
@@ -810,7 +810,7 @@ namespace Reporting
         private bool IsOk()
         {
             DataTable dtColInfo = grColumns.DataSource as DataTable;
-            Dictionary<string, DataRow> dic = new Dictionary<string, DataRow>();
+            Dictionary<string, DataRow> rowsByField = new Dictionary<string, DataRow>();
             foreach (DataRow r in dtColInfo.Rows)
             {
                 // The check stops at the first incomplete row. Nothing is saved until every column
@@ -828,12 +828,12 @@ namespace Reporting
 
                 // FIELD values are used as dictionary keys, so each field name must appear only
                 // once in the column settings.
-                dic.Add(r["FIELD"].ToString(), r);
+                rowsByField.Add(r["FIELD"].ToString(), r);
             }
             DataRow drInfo;
             foreach(DataGridViewColumn c in grPreview.Columns)
             {
-                if (!dic.TryGetValue(c.DataPropertyName, out drInfo)) continue;
+                if (!rowsByField.TryGetValue(c.DataPropertyName, out drInfo)) continue;
                 // Column widths are captured from the preview grid, so a width the user dragged on
                 // the check page is stored in the WIDTH column of the column settings. Preview
                 // columns with no matching FIELD row are skipped.
@@ -1071,13 +1071,13 @@ namespace Reporting
                 {
                     DataRow r = dicDr[c.DataPropertyName];
                     c.HeaderText = r["CAPTION"].ToString();
-                    int iWith = ConvertTo.Int(r["WIDTH"]);
+                    int width = ConvertTo.Int(r["WIDTH"]);
                     // A saved width is applied only when it lies strictly between 10 and 500
                     // pixels. A width of 0 (unset or unreadable) or anything outside that range
                     // keeps the grid's own width.
-                    if (iWith > 10 && iWith < 500)
+                    if (width > 10 && width < 500)
                     {
-                        c.Width = iWith;
+                        c.Width = width;
                     }
                 }
             }
