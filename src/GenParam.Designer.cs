@@ -23,7 +23,7 @@ namespace Reporting
             this.tabControl1 = new System.Windows.Forms.TabControl();
             this.tabPage1 = new System.Windows.Forms.TabPage();
             this.tabPage2 = new System.Windows.Forms.TabPage();
-            this.txtRerport = new System.Windows.Forms.RichTextBox();
+            this.txtReport = new System.Windows.Forms.RichTextBox();
             ((System.ComponentModel.ISupportInitialize)(this.grMain)).BeginInit();
             this.tabControl1.SuspendLayout();
             this.tabPage1.SuspendLayout();
@@ -100,7 +100,7 @@ namespace Reporting
             // 
             // tabPage2
             // 
-            this.tabPage2.Controls.Add(this.txtRerport);
+            this.tabPage2.Controls.Add(this.txtReport);
             this.tabPage2.Location = new System.Drawing.Point(4, 22);
             this.tabPage2.Name = "tabPage2";
             this.tabPage2.Padding = new System.Windows.Forms.Padding(3);
@@ -109,16 +109,16 @@ namespace Reporting
             this.tabPage2.Text = "Report";
             this.tabPage2.UseVisualStyleBackColor = true;
             // 
-            // txtRerport
+            // txtReport
             // 
-            this.txtRerport.BorderStyle = System.Windows.Forms.BorderStyle.None;
-            this.txtRerport.Dock = System.Windows.Forms.DockStyle.Fill;
-            this.txtRerport.Location = new System.Drawing.Point(3, 3);
-            this.txtRerport.Name = "txtRerport";
-            this.txtRerport.Size = new System.Drawing.Size(452, 345);
-            this.txtRerport.TabIndex = 0;
-            this.txtRerport.Text = "";
-            this.txtRerport.WordWrap = false;
+            this.txtReport.BorderStyle = System.Windows.Forms.BorderStyle.None;
+            this.txtReport.Dock = System.Windows.Forms.DockStyle.Fill;
+            this.txtReport.Location = new System.Drawing.Point(3, 3);
+            this.txtReport.Name = "txtReport";
+            this.txtReport.Size = new System.Drawing.Size(452, 345);
+            this.txtReport.TabIndex = 0;
+            this.txtReport.Text = "";
+            this.txtReport.WordWrap = false;
             // 
             // GenParam
             // 
@@ -151,6 +151,6 @@ namespace Reporting
         private System.Windows.Forms.TabControl tabControl1;
         private System.Windows.Forms.TabPage tabPage1;
         private System.Windows.Forms.TabPage tabPage2;
-        private System.Windows.Forms.RichTextBox txtRerport;
+        private System.Windows.Forms.RichTextBox txtReport;
     }
 }

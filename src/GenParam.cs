@@ -42,7 +42,7 @@ namespace Reporting
                 // RemoveSign4VietnameseString.
                 Param = fld.Name.Replace("@", "");
                 if (!hst.Contains(Param)) hst.Add(Param, null);
-                txtRerport.AppendText("\t\t$param['" + Param + "'] = $row['" + Param + "'];" + Environment.NewLine);
+                txtReport.AppendText("\t\t$param['" + Param + "'] = $row['" + Param + "'];" + Environment.NewLine);
             }
 
             DataTable tblSREPORTFIELD = new DataTable("Table");
@@ -56,8 +56,8 @@ namespace Reporting
             try
             {
                 // Single quotes are doubled so the id stays inside the SQL string literal.
-                string XmlCaption = No1Lib.Utils.ConvertTo.StringEx((byte[])Config.Db.GetFirstField("SELECT PARAMS FROM SREPORT WHERE ID = '" + (SREPORTID ?? "").Replace("'", "''") + "'"));
-                System.IO.StringReader xmlSR = new System.IO.StringReader(XmlCaption);
+                string xmlParams = No1Lib.Utils.ConvertTo.StringEx((byte[])Config.Db.GetFirstField("SELECT PARAMS FROM SREPORT WHERE ID = '" + (SREPORTID ?? "").Replace("'", "''") + "'"));
+                System.IO.StringReader xmlSR = new System.IO.StringReader(xmlParams);
                 tblSREPORTFIELD.ReadXml(xmlSR);
             }
             catch { }
@@ -68,7 +68,7 @@ namespace Reporting
                 if (!hst.Contains(Param)) hst.Add(Param, null);
                 // Appended even when the name was listed above, so a name in both sources appears
                 // twice on the Report tab.
-                txtRerport.AppendText("\t\t$param['" + Param + "'] = $row['" + Param + "'];" + Environment.NewLine);
+                txtReport.AppendText("\t\t$param['" + Param + "'] = $row['" + Param + "'];" + Environment.NewLine);
             }
 
             // System variable names are stored as they are, without "@" stripping.
@@ -155,30 +155,29 @@ namespace Reporting
 
         private List<string> Extract(string line)
         {
-            int First = 0;
+            int index = 0;
             List<string> result = new List<string>();
-            while (First < line.Length)
+            while (index < line.Length)
             {
-                if (line[First] == '[')
+                if (line[index] == '[')
                 {
                     int count = 0;
-                    int Count_First = First++;
-                    while (First < line.Length)
+                    int start = index++;
+                    while (index < line.Length)
                     {
                         // Counts nested '[' so that the ']' taken is the one closing the outer
                         // placeholder.
-                        if (line[First] == '[') count++;
-                        if (line[First] == ']')
+                        if (line[index] == '[') count++;
+                        if (line[index] == ']')
                         {
                             if (count == 0)
                             {
                                 // e.g. "[Sum([Số lượng])]" yields "Sum([Số lượng])", which holds
                                 // '[' and is searched again, giving only "Số lượng".
-                                string value = line.Substring(Count_First + 1, First - Count_First - 1);
+                                string value = line.Substring(start + 1, index - start - 1);
                                 if (value.Contains("["))
                                 {
-                                    List<string> temp = Extract(value);
-                                    result.AddRange(temp);
+                                    result.AddRange(Extract(value));
                                 }
                                 else
                                 {
@@ -190,10 +189,10 @@ namespace Reporting
                             }
                             count--;
                         }
-                        First++;
+                        index++;
                     }
                 }
-                First++;
+                index++;
             }
             return result;
         }
@@ -202,11 +201,11 @@ namespace Reporting
         /// Walks the object tree depth first. Each converted name becomes one row, and none if it
         /// is already a known name.
         /// </summary>
-        private void LoadData(DataTable dt, FastReport.Base rpt)
+        private void LoadData(DataTable dt, FastReport.Base obj)
         {
-            if (rpt is TextObject)
+            if (obj is TextObject)
             {
-                string txt = (rpt as TextObject).Text;
+                string txt = (obj as TextObject).Text;
 
                 List<string> result = Extract(txt);
                 foreach (string item in result)
@@ -223,7 +222,7 @@ namespace Reporting
                 }
             }
 
-            foreach (FastReport.Base o in rpt.ChildObjects)
+            foreach (FastReport.Base o in obj.ChildObjects)
             {
                 LoadData(dt, o);
             }
@@ -239,9 +238,8 @@ namespace Reporting
             // Holds dictionary names with "@" kept, so a grid name skips creation only when it
             // equals a dictionary name exactly.
             Hashtable hst = new Hashtable();
-            foreach (object o in rpt.Dictionary.Parameters)
+            foreach (FastReport.Data.Parameter param in rpt.Dictionary.Parameters)
             {
-                FastReport.Data.Parameter param = (FastReport.Data.Parameter)o;
                 if (!hst.Contains(param.Name)) hst.Add(param.Name, null);
             }
             foreach (FastReport.Data.SystemVariable o in rpt.Dictionary.SystemVariables)
@@ -255,8 +253,7 @@ namespace Reporting
                 string param = dr["Param"].ToString();
                 if (!hst.Contains(param))
                 {
-                    FastReport.Data.Parameter pm = new FastReport.Data.Parameter(param);
-                    rpt.Dictionary.Parameters.Add(pm);
+                    rpt.Dictionary.Parameters.Add(new FastReport.Data.Parameter(param));
                     hst.Add(param, null);
                 }
             }
@@ -269,25 +266,23 @@ namespace Reporting
         /// Rewrites each text object: unknown placeholders get the grid's new name, known ones only
         /// lose their marks.
         /// </summary>
-        private void ApplyData(DataTable dt, FastReport.Base rpt)
+        private void ApplyData(DataTable dt, FastReport.Base obj)
         {
-            if (rpt is TextObject)
+            if (obj is TextObject)
             {
-                string txt = (rpt as TextObject).Text;
+                string txt = (obj as TextObject).Text;
                 string result = txt;
                 
-                List<string> lc = Extract(txt);
-                foreach (string item in lc)
+                foreach (string item in Extract(txt))
                 {
                     string value = RemoveSign4VietnameseString(item);
                     if (!hst.Contains(value))
                     {
                         // Looked up by Replace because Param may have been edited in the grid.
-                        DataRow[] drr = dt.Select("Replace='" + value.Replace("'", "''") + "'");
-                        if (drr.Length > 0)
+                        DataRow[] rows = dt.Select("Replace='" + value.Replace("'", "''") + "'");
+                        if (rows.Length > 0)
                         {
-                            string v = drr[0]["Param"].ToString();
-                            result = result.Replace("[" + item + "]", "[" + v + "]");
+                            result = result.Replace("[" + item + "]", "[" + rows[0]["Param"].ToString() + "]");
                         }
                     }
                     else
@@ -301,11 +296,11 @@ namespace Reporting
                 // Text is assigned only when something changed.
                 if (result != txt)
                 {
-                    (rpt as TextObject).Text = result;
+                    (obj as TextObject).Text = result;
                 }
             }
 
-            foreach (FastReport.Base o in rpt.ChildObjects)
+            foreach (FastReport.Base o in obj.ChildObjects)
             {
                 ApplyData(dt, o);
             }

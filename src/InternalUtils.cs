@@ -110,8 +110,7 @@ namespace Reporting
 
                             break;
                         case "TEXT":
-                            No1TextBox ctrl4 = new No1TextBox();
-                            control = ctrl4;
+                            control = new No1TextBox();
                             break;
                         case "CUSTOMLOOKUP":
                             No1CustomLookup ctrl5 = new No1CustomLookup();

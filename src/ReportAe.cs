@@ -30,8 +30,8 @@ namespace Reporting
             InitializeComponent();
 
             //Create table for drop-down list
-            DataTable o = Config.Db.GetTable("SELECT NAME FROM STABLEDESC ORDER BY NAME");
-            foreach (DataRow r in o.Rows)
+            DataTable tables = Config.Db.GetTable("SELECT NAME FROM STABLEDESC ORDER BY NAME");
+            foreach (DataRow r in tables.Rows)
             {
                 colTable.Items.Add(r["NAME"].ToString());
             }
@@ -135,8 +135,8 @@ namespace Reporting
                 {
                     // PARAMS holds the XML that btnSave_Click wrote. Any read failure leaves the
                     // parameter grid empty.
-                    string jsonParams = ConvertTo.StringEx((byte[])mapper[SREPORTInfo.PARAMS].Value);
-                    System.IO.StringReader sr = new System.IO.StringReader(jsonParams);
+                    string xmlParams = ConvertTo.StringEx((byte[])mapper[SREPORTInfo.PARAMS].Value);
+                    System.IO.StringReader sr = new System.IO.StringReader(xmlParams);
                     dt2.ReadXml(sr);
                 }
                 catch
@@ -574,8 +574,8 @@ namespace Reporting
         {
             // Only a new record gets an ID, a type and a generated template. Later saves keep the
             // stored template as it is.
-            bool m = mapper.ID.Length == 0;
-            if (m)
+            bool isNew = mapper.ID.Length == 0;
+            if (isNew)
             {
                 mapper[SREPORTInfo.ID].Value = DbUtils.GetMaxAutoID("SREPORT");
                 mapper[SREPORTInfo.TYPE].Value = TreeItemType.Node;
@@ -589,7 +589,7 @@ namespace Reporting
             // by then.
             if (mapper.Update())
             {
-                if (m)
+                if (isNew)
                 {
                     // CreateReport needs grCols, which ReLoad binds only for new reports.
                     Report report = CreateReport();
@@ -618,10 +618,10 @@ namespace Reporting
 
         private void lblGetData_LinkClicked(object sender, LinkLabelLinkClickedEventArgs e)
         {
-            DataSet o = InternalUtils.GetFilteredData(mapper.ID, lstControls, txtSql.Text);
+            DataSet ds = InternalUtils.GetFilteredData(mapper.ID, lstControls, txtSql.Text);
             // A null result keeps the previous preview data.
-            if (o == null) return;
-            grPreview.DataSource = o.Tables[0];
+            if (ds == null) return;
+            grPreview.DataSource = ds.Tables[0];
         }
 
         private void tabMain_SelectedIndexChanged(object sender, EventArgs e)
