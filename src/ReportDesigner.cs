@@ -343,7 +343,7 @@ namespace Reporting
             tsbn0.Name = "tsbn0";
             tsbn0.Size = new Size(24, 22);
             tsbn0.Text = "n0";
-            tsbn0.Click += new EventHandler(tsbn0_Click_1);
+            tsbn0.Click += new EventHandler(tsbn0_Click);
             // 
             // tsbn2
             // 
@@ -419,9 +419,9 @@ namespace Reporting
             if (!webVersion) toolStrip2.Visible = false;
             // Assigning designer.Report may change the host form's caption, so the caption is
             // saved and restored around it.
-            string t= FindForm().Text;
+            string caption = FindForm().Text;
             designer.Report = rpt;
-            FindForm().Text = t;
+            FindForm().Text = caption;
             this.SReportID = SReportID;
             tsbReport.Text = ReportName;
             designer.UIStyle = UIStyle.Office2007Blue;
@@ -447,8 +447,7 @@ namespace Reporting
                     cmd = No1Lib.Sys.Config.Db.GetCommand("UPDATE SREPORT SET WEBTEMPLATE = @data WHERE ID = @id");
                     FbParameter prm = cmd.Parameters.Add("@data", FbDbType.Text);
                     // pretty is false here, so the stored text is compact.
-                    string s = GetTemplate(false, SReportID);
-                    prm.Value = s;
+                    prm.Value = GetTemplate(false, SReportID);
                     cmd.Parameters.Add("@id", FbDbType.VarChar).Value = SReportID;
                     No1Lib.Sys.Config.Db.ExecSql(cmd);
                 }
@@ -487,12 +486,12 @@ namespace Reporting
             info.PaperSize = "A4";
             // Objects with these table names are never exported as plain labels or pictures in the
             // header or footer.
-            List<string> lstPdkBens = new List<string>();
-            lstPdkBens.Add("colHeader");
-            lstPdkBens.Add("groupHeader");
-            lstPdkBens.Add("detail");
-            lstPdkBens.Add("groupFooter");
-            lstPdkBens.Add("reportSum");
+            List<string> sectionTableNames = new List<string>();
+            sectionTableNames.Add("colHeader");
+            sectionTableNames.Add("groupHeader");
+            sectionTableNames.Add("detail");
+            sectionTableNames.Add("groupFooter");
+            sectionTableNames.Add("reportSum");
             foreach (Total total in rpt.Dictionary.Totals)
             {
                 TotalInfo tot = new TotalInfo();
@@ -516,8 +515,8 @@ namespace Reporting
             try
             {
                 object data = No1Lib.Sys.Config.Db.GetFirstField("SELECT PARAMS FROM SREPORT WHERE ID = '" + SReportID.Replace("'", "''") + "'");
-                string data1 = ConvertTo.StringEx((byte[])data);
-                System.IO.StringReader reader = new System.IO.StringReader(data1);
+                string xml = ConvertTo.StringEx((byte[])data);
+                System.IO.StringReader reader = new System.IO.StringReader(xml);
                 dt.ReadXml(reader);
             }
             catch { }
@@ -537,24 +536,24 @@ namespace Reporting
             {
                 lstParam.Add(p.Name);
             }
-            TableBase table = lstAll["colHeader"] as TableBase;
-            TableBase table2 = lstAll["groupHeader"] as TableBase;
-            TableBase table3 = lstAll["detail"] as TableBase;
-            TableBase table4 = lstAll["groupFooter"] as TableBase;
-            TableBase table5 = lstAll["reportSum"] as TableBase;
+            TableBase colHeader = lstAll["colHeader"] as TableBase;
+            TableBase groupHeader = lstAll["groupHeader"] as TableBase;
+            TableBase detail = lstAll["detail"] as TableBase;
+            TableBase groupFooter = lstAll["groupFooter"] as TableBase;
+            TableBase reportSum = lstAll["reportSum"] as TableBase;
 
-            info.marginTop = (rpt.Pages[0] as ReportPage).TopMargin;
-            info.marginLeft = (rpt.Pages[0] as ReportPage).LeftMargin;
-            info.marginRight = (rpt.Pages[0] as ReportPage).RightMargin;
-            info.marginBottom = (rpt.Pages[0] as ReportPage).BottomMargin;
+            info.marginTop = rptPage.TopMargin;
+            info.marginLeft = rptPage.LeftMargin;
+            info.marginRight = rptPage.RightMargin;
+            info.marginBottom = rptPage.BottomMargin;
 
 
             // Without a column-header table, 718.2 is scaled by the sheet width over 210. A width
             // of 210 gives 718 and 297 gives 1015 after truncation.
-            if (table == null)
+            if (colHeader == null)
                 info.PageWidth = (int)(718.2 * rpt.PrintSettings.PrintOnSheetWidth / 210);
             else
-                info.PageWidth = (int)table.Width;
+                info.PageWidth = (int)colHeader.Width;
             // The group field is taken only when the first band on the page is a group header.
             // Brackets and the source prefix are dropped, so "[T.F]" gives "F".
             if (rptPage.Bands.Count > 0 && rptPage.Bands[0] is GroupHeaderBand)
@@ -574,18 +573,18 @@ namespace Reporting
             // The header height excludes the column-header table when that table sits in the
             // report title, since the table is exported separately as ColumnHeader. The footer
             // likewise excludes the summary table.
-            UploadData(info.Header, rptPage.ReportTitle, table, lstPdkBens);
-            UploadData(info.ColumnHeader, table);
-            UploadData(info.GroupHeader, table2);
-            UploadData(info.Detail, table3);
-            UploadData(info.GroupFooter, table4);
-            UploadData(info.ReportSummary, table5);
-            UploadData(info.Footer, rptPage.ReportSummary, table5, lstPdkBens);
+            UploadData(info.Header, rptPage.ReportTitle, colHeader, sectionTableNames);
+            UploadData(info.ColumnHeader, colHeader);
+            UploadData(info.GroupHeader, groupHeader);
+            UploadData(info.Detail, detail);
+            UploadData(info.GroupFooter, groupFooter);
+            UploadData(info.ReportSummary, reportSum);
+            UploadData(info.Footer, rptPage.ReportSummary, reportSum, sectionTableNames);
 
             return info.ToJSON();
         }
 
-        private void UploadData(HeaderInfo info, BandBase band, ComponentBase deductHeightControl, List<string> lst)
+        private void UploadData(HeaderInfo info, BandBase band, ComponentBase deductHeightControl, List<string> sectionTableNames)
         {
             if (band == null)
                 return;
@@ -617,7 +616,7 @@ namespace Reporting
                     }
                     info.Tables.Add(table);
                 }
-                else if (comp is PictureObject && !lst.Contains(comp.Name))
+                else if (comp is PictureObject && !sectionTableNames.Contains(comp.Name))
                 {
                     PictureInfo pic = new PictureInfo();
                     PictureObject fPic = comp as PictureObject;
@@ -629,7 +628,7 @@ namespace Reporting
                     pic.Src = fPic.Bookmark;
                     info.Pictures.Add(pic);
                 }
-                else if (comp is TextObject && !lst.Contains(comp.Name))
+                else if (comp is TextObject && !sectionTableNames.Contains(comp.Name))
                 {
                     LabelInfo lbl = new LabelInfo();
                     TextObject fTx = comp as TextObject;
@@ -652,9 +651,9 @@ namespace Reporting
                     lbl.Formats = dic;
                     // Grid indices as GetAllObjects computes them: the label spans the whole row
                     // unless a text ends where it starts or starts where it ends.
-                    int x = (int)Math.Round((double)(fTx.AbsLeft / CELL_SIZE), 0);
-                    int y = (int)Math.Round((double)(fTx.AbsTop / CELL_SIZE), 0);
-                    int w = (int)Math.Round((double)(fTx.Width / CELL_SIZE), 0);
+                    int x = (int)Math.Round(fTx.AbsLeft / CELL_SIZE, 0);
+                    int y = (int)Math.Round(fTx.AbsTop / CELL_SIZE, 0);
+                    int w = (int)Math.Round(fTx.Width / CELL_SIZE, 0);
                     string key1 = (y.ToString() + "." + x.ToString());
                     string key2 = (y.ToString() + "." + (x + w).ToString());
                     if (!dicExcelSpan.ContainsKey(key1) && !dicExcelSpan2.ContainsKey(key2))
@@ -692,7 +691,7 @@ namespace Reporting
             foreach (string key in dic.Keys)
             {
                 object value = dic[key];
-                string line = line = "\"" + key + "\":";
+                string line = "\"" + key + "\":";
                 if (value is string)
                 {
                     line += "\"" + value.ToString().Replace("\r\n", "<br>") + "\"";
@@ -1145,9 +1144,9 @@ namespace Reporting
                     // Positions become grid indices through Math.Round, which rounds halves to
                     // even. AbsLeft 45 and Width 70 give leftFrom 2 and leftTo 2 + round(3.5) = 2
                     // + 4 = 6, while 2.5 would round to 2.
-                    int leftFrom = (int)Math.Round((float)(comp.AbsLeft / CELL_SIZE), 0);
-                    int leftTo = (int)Math.Round((double)(comp.AbsLeft / CELL_SIZE), 0) + (int)Math.Round((double)(comp.Width / CELL_SIZE), 0);
-                    int rowIndex = (int)Math.Round((double)(comp.AbsTop / CELL_SIZE), 0);
+                    int leftFrom = (int)Math.Round(comp.AbsLeft / CELL_SIZE, 0);
+                    int leftTo = (int)Math.Round(comp.AbsLeft / CELL_SIZE, 0) + (int)Math.Round(comp.Width / CELL_SIZE, 0);
+                    int rowIndex = (int)Math.Round(comp.AbsTop / CELL_SIZE, 0);
                     string key1 = (rowIndex.ToString() + "." + leftTo.ToString());
                     string key2 = (rowIndex.ToString() + "." + leftFrom.ToString());
 
@@ -1179,19 +1178,19 @@ namespace Reporting
                         // down from row 0 by each RowSpan visits only the top rows of spans. With
                         // RowSpan 2 at row 0, y goes 0 then 2, so row 1 counts as covered and is
                         // skipped.
-                        bool IsBigCell = true;
+                        bool isCovered = true;
                         int y = 0;
                         while (y < table.RowCount)
                         {
                             if (y == i)
                             {
-                                IsBigCell = false;
+                                isCovered = false;
                                 break;
                             }
                             y += table.Rows[y][j].RowSpan;
                         }
                         #endregion
-                        if (!IsBigCell)
+                        if (!isCovered)
                         {
                             CellInfo cellInfo = new CellInfo();
                             cellInfo.ColSpan = cell.ColSpan;
@@ -1204,16 +1203,16 @@ namespace Reporting
                             
                             cellInfo.FontFace = cell.Font.Name;
                             cellInfo.RowIndex = i;
-                            TableColumn col0 = table.Columns[j];
+                            TableColumn column = table.Columns[j];
                             // Widths snap to the CELL_SIZE grid: a 47-wide column gives
                             // round(2.35) = 2 cells, which is 40 units. A spanning cell adds each
                             // covered column snapped on its own.
-                            cellInfo.Width = (int)(Math.Round((float)(col0.Width / CELL_SIZE), 0) * CELL_SIZE);
+                            cellInfo.Width = (int)(Math.Round(column.Width / CELL_SIZE, 0) * CELL_SIZE);
                             for (int z = 1; z < cellInfo.ColSpan; z++)
-                                cellInfo.Width += (int)(Math.Round((float)(table.Columns[j + z].Width / CELL_SIZE), 0) * CELL_SIZE);
-                            int leftFrom = (int)Math.Round((float)(col0.AbsLeft / CELL_SIZE), 0);
-                            int rowIndex = (int)Math.Round((float)(col0.AbsTop / CELL_SIZE), 0);
-                            int leftTo = leftFrom + (int)Math.Round((float)(col0.Width / CELL_SIZE), 0);
+                                cellInfo.Width += (int)(Math.Round(table.Columns[j + z].Width / CELL_SIZE, 0) * CELL_SIZE);
+                            int leftFrom = (int)Math.Round(column.AbsLeft / CELL_SIZE, 0);
+                            int rowIndex = (int)Math.Round(column.AbsTop / CELL_SIZE, 0);
+                            int leftTo = leftFrom + (int)Math.Round(column.Width / CELL_SIZE, 0);
 
                             string key1 = (rowIndex.ToString() + "." + leftFrom.ToString());
                             string key2 = (rowIndex.ToString() + "." + leftTo.ToString());
@@ -1222,12 +1221,12 @@ namespace Reporting
                             // edge. If it also starts at column 0 it covers the whole row, so its
                             // width becomes the table width snapped to the grid instead of the sum
                             // of columns.
-                            if (table.ColumnCount == 1 || (col0.Index + cell.ColSpan == table.ColumnCount))
+                            if (table.ColumnCount == 1 || (column.Index + cell.ColSpan == table.ColumnCount))
                             {
                                 cellInfo.ExcelFullSpan = true;
-                                if (col0.Index == 0)
+                                if (column.Index == 0)
                                 {
-                                    cellInfo.Width = (int)(Math.Round((float)(table.Width / CELL_SIZE), 0) * CELL_SIZE);
+                                    cellInfo.Width = (int)(Math.Round(table.Width / CELL_SIZE, 0) * CELL_SIZE);
                                 }
                             }
                             
@@ -1278,32 +1277,32 @@ namespace Reporting
             int i = 0;
             List<string> lst = new List<string>();
             // Each top-level bracketed expression is collected and replaced by a {{VARn}}
-            // placeholder, with nesting tracked by deep. "Total: [Sum([x])]" gives the text
+            // placeholder, with nesting tracked by depth. "Total: [Sum([x])]" gives the text
             // "Total: {{VAR0}}" and the variable "[Sum([x])]". An unclosed '[' consumes the rest
             // of the string without adding it to the text.
             while (i < str.Length)
             {
                 if (str[i] == '[')
                 {
-                    int deep = 0;
-                    int iTmp = i++;
+                    int depth = 0;
+                    int start = i++;
                     while (i < str.Length)
                     {
-                        if (str[i] == '[') deep++;
+                        if (str[i] == '[') depth++;
                         if (str[i] == ']')
                         {
-                            if (deep == 0)
+                            if (depth == 0)
                             {
                                 // '@' is stripped from the expression, matching the parameter
                                 // names stored in lstParam.
-                                string variable = str.Substring(iTmp, i - iTmp + 1).Replace("@","");
+                                string variable = str.Substring(start, i - start + 1).Replace("@","");
                                 lst.Add(variable);
                                 text += "{{VAR" + (lst.Count - 1).ToString() + "}}";
                                 break;
                             }
                             else
                             {
-                                deep--;
+                                depth--;
                             }
                         }
                         i++;
@@ -1327,12 +1326,12 @@ namespace Reporting
                 string val = "[formula]";
                 if (format.Name ==  "Custom")
                 {
-                    CustomFormat a = (CustomFormat)format;
+                    CustomFormat custom = (CustomFormat)format;
                     // A custom format counts as a date when it contains any of these markers. An
                     // "n" prefix is read as a number format only when none of them is present.
-                    if (a.Format.Contains("d") || a.Format.Contains("HH") || a.Format.Contains("mm") || a.Format.Contains("M") || a.Format.Contains("Y"))
+                    if (custom.Format.Contains("d") || custom.Format.Contains("HH") || custom.Format.Contains("mm") || custom.Format.Contains("M") || custom.Format.Contains("Y"))
                     {
-                        string formatString = a.Format; // "dd/MM/yyyy HH:mm"
+                        string formatString = custom.Format; // "dd/MM/yyyy HH:mm"
                         // "yyyy" must be replaced before "yy", or a four-digit year would become
                         // "YY". CurrentCulture comparison is case-sensitive, so "mm" (minutes, to
                         // i) and "MM" (month, to m) stay distinct. "dd/MM/yyyy HH:mm" ends up as
@@ -1346,17 +1345,17 @@ namespace Reporting
                         formatString = ReplaceString(formatString, "ss", "s", StringComparison.CurrentCulture);
                         val = "DateFormat([formula], '" + formatString + "')";
                     }
-                    else if (a.Format.StartsWith("n"))
+                    else if (custom.Format.StartsWith("n"))
                     {
                         // "n2" becomes NumberFormat(expr,2); the text after "n" is copied
                         // unchanged.
-                        val = "NumberFormat([formula]," + a.Format.Substring(1)+ ")";
+                        val = "NumberFormat([formula]," + custom.Format.Substring(1)+ ")";
                     }
                 }
                 else if (format.Name ==  "Number")
                 {
-                    NumberFormat a = (NumberFormat)format;
-                    val = "NumberFormat([formula]," + a.DecimalDigits.ToString()+ ")";
+                    NumberFormat number = (NumberFormat)format;
+                    val = "NumberFormat([formula]," + number.DecimalDigits.ToString()+ ")";
                 }
                 // Keys are "VAR0", "VAR1" and so on, matching the placeholder numbers in the text.
                 dic["VAR" + i.ToString()] = val.Replace("[formula]", ConvertToPhpCode(lst[i]));
@@ -1431,22 +1430,22 @@ namespace Reporting
                 {
                     if (line[i] == '[')
                     {
-                        int deep = 0;
-                        int iTmp = i++;
+                        int depth = 0;
+                        int start = i++;
                         while (i < line.Length)
                         {
-                            if (line[i] == '[') deep++;
+                            if (line[i] == '[') depth++;
                             if (line[i] == ']')
                             {
-                                if (deep == 0)
+                                if (depth == 0)
                                 {
-                                    string str = line.Substring(iTmp, i - iTmp + 1);
+                                    string str = line.Substring(start, i - start + 1);
                                     ret += ConvertToPhpCode(str);
                                     break;
                                 }
                                 else
                                 {
-                                    deep--;
+                                    depth--;
                                 }
                             }
                             i++;
@@ -1480,16 +1479,16 @@ namespace Reporting
                 System.Console.WriteLine(comp1.GetType().ToString());
                 if(comp1 is TableCell)
                 {
-                    TableCell tb = comp1 as TableCell;
-                    TableRow tr = tb.Parent as TableRow;
-                    TableObject to = tr.Parent as TableObject;
-                    ObjectCollection ob = tr.ChildObjects;
-                    int index = ob.IndexOf(tb);
-                    for(int i = index;i < ob.Count-1;i++)
+                    TableCell selected = comp1 as TableCell;
+                    TableRow tr = selected.Parent as TableRow;
+                    TableObject table = tr.Parent as TableObject;
+                    ObjectCollection cells = tr.ChildObjects;
+                    int index = cells.IndexOf(selected);
+                    for(int i = index;i < cells.Count-1;i++)
                     {
-                        (ob[i] as TableCell).Text = (ob[i+1] as TableCell).Text;
+                        (cells[i] as TableCell).Text = (cells[i+1] as TableCell).Text;
                     }
-                    to.ColumnCount-=1;
+                    table.ColumnCount-=1;
                 }
             }
             designer.Refresh();
@@ -1502,37 +1501,32 @@ namespace Reporting
                 System.Console.WriteLine(comp1.GetType().ToString());
                 if(comp1 is TableCell)
                 {
-                    TableCell tb = comp1 as TableCell;
-                    TableRow tr = tb.Parent as TableRow;
-                    TableObject to = tr.Parent as TableObject;
+                    TableCell selected = comp1 as TableCell;
+                    TableRow tr = selected.Parent as TableRow;
+                    TableObject table = tr.Parent as TableObject;
                     // Raised first so the row has a new last cell to shift into.
-                    to.ColumnCount +=1;
-                    ObjectCollection ob = tr.ChildObjects;
-                    int index = ob.IndexOf(tb);
+                    table.ColumnCount +=1;
+                    ObjectCollection cells = tr.ChildObjects;
+                    int index = cells.IndexOf(selected);
                     // From the end down to the selected cell, text, border, font, format and
                     // column width move one place right. Widths belong to the table's columns, so
                     // every row's layout shifts. The selected cell keeps its own style and is left
                     // empty.
-                    for (int i = ob.Count - 1; i > index; i--)
+                    for (int i = cells.Count - 1; i > index; i--)
                     {
-                        TableCell tb1 = ob[i] as TableCell;
-                        TableCell tb2 = ob[i - 1] as TableCell;
-                        tb1.Text = tb2.Text;
-                        to.Columns[i].Width = to.Columns[i - 1].Width;
+                        TableCell cell = cells[i] as TableCell;
+                        TableCell prevCell = cells[i - 1] as TableCell;
+                        cell.Text = prevCell.Text;
+                        table.Columns[i].Width = table.Columns[i - 1].Width;
                         
-                        tb1.Border = tb2.Border;
-                        tb1.Font = tb2.Font;
-                        tb1.Format = tb2.Format;
+                        cell.Border = prevCell.Border;
+                        cell.Font = prevCell.Font;
+                        cell.Format = prevCell.Format;
                     }
-                    tb.Text = "";
+                    selected.Text = "";
                 }
             }
             designer.Refresh();
-        }
-
-        private void tsbn0_Click(object sender, EventArgs e)
-        {
-
         }
 
         /// <summary>
@@ -1628,7 +1622,6 @@ namespace Reporting
         private void tsbAuto_Click(object sender, EventArgs e)
         {
             ReportPage rptPage = (ReportPage)designer.Report.Pages[0];
-            StringBuilder sb = new StringBuilder();
             List<int> lstBand = new List<int>();
             foreach (object band in rptPage.ChildObjects)
             {
@@ -1719,7 +1712,7 @@ namespace Reporting
 
         
 
-        private void tsbn0_Click_1(object sender, EventArgs e)
+        private void tsbn0_Click(object sender, EventArgs e)
         {
             SetFormat("n0");
         }
@@ -1736,8 +1729,8 @@ namespace Reporting
 
         private void tsbGenTotal_Click(object sender, EventArgs e)
         {
-            GenTotalFields gp = new GenTotalFields(designer.Report);
-            gp.ShowDialog();
+            GenTotalFields genTotal = new GenTotalFields(designer.Report);
+            genTotal.ShowDialog();
         }
 
         /// <summary>
