@@ -186,7 +186,7 @@ namespace Reporting
             this.tsbddMMyyyy.Name = "tsbddMMyyyy";
             this.tsbddMMyyyy.Size = new System.Drawing.Size(81, 22);
             this.tsbddMMyyyy.Text = "dd/MM/yyyy";
-            this.tsbddMMyyyy.Click += new System.EventHandler(this.ddMMyyyyToolStripMenuItem_Click);
+            this.tsbddMMyyyy.Click += new System.EventHandler(this.tsbddMMyyyy_Click);
             // 
             // tsbGenTotal
             // 

@@ -111,15 +111,15 @@ namespace Reporting
             }
             internal string ToJSON()
             {
-                Dictionary<string, object> lst = new Dictionary<string, object>();
-                lst.Add("Top", Top);
-                lst.Add("Left", Left);
-                lst.Add("Width", Width);
-                lst.Add("Height", Height);
+                Dictionary<string, object> dic = new Dictionary<string, object>();
+                dic.Add("Top", Top);
+                dic.Add("Left", Left);
+                dic.Add("Width", Width);
+                dic.Add("Height", Height);
                 // Tabs and double quotes are escaped here because GetJSON quotes strings without
                 // escaping them.
-                lst.Add("Src", Src.Replace("\t", "    ").Replace("\"", "\\\""));
-                return GetJSON(lst);
+                dic.Add("Src", Src.Replace("\t", "    ").Replace("\"", "\\\""));
+                return GetJSON(dic);
             }
         }
         internal class Borders
@@ -428,7 +428,7 @@ namespace Reporting
 
             // Objects with these names are skipped when header and footer labels and pictures are
             // exported, since the section tables are exported on their own.
-            var lst = new List<string> { "colHeader", "groupHeader", "detail", "groupFooter", "reportSum" };
+            var sectionTableNames = new List<string> { "colHeader", "groupHeader", "detail", "groupFooter", "reportSum" };
 
 	   	    TotalInfo total;
             foreach (FastReport.Data.Total tt in rpt.Dictionary.Totals)
@@ -477,18 +477,18 @@ namespace Reporting
 
             // System variables and report parameters are added so ConvertToPhpCode can recognise
             // them. Duplicates do no harm, since only Contains is used.
-            foreach (FastReport.Data.SystemVariable var in rpt.Dictionary.SystemVariables)
+            foreach (FastReport.Data.SystemVariable variable in rpt.Dictionary.SystemVariables)
             {
-                lstParam.Add(var.Name);
+                lstParam.Add(variable.Name);
             }
-            foreach (FastReport.Data.Parameter var in rpt.Dictionary.Parameters)
+            foreach (FastReport.Data.Parameter parameter in rpt.Dictionary.Parameters)
             {
-                lstParam.Add(var.Name);
+                lstParam.Add(parameter.Name);
             }
-            info.marginTop = (rpt.Pages[0] as FastReport.ReportPage).TopMargin;
-            info.marginLeft = (rpt.Pages[0] as FastReport.ReportPage).LeftMargin;
-            info.marginRight = (rpt.Pages[0] as FastReport.ReportPage).RightMargin;
-            info.marginBottom = (rpt.Pages[0] as FastReport.ReportPage).BottomMargin;
+            info.marginTop = page.TopMargin;
+            info.marginLeft = page.LeftMargin;
+            info.marginRight = page.RightMargin;
+            info.marginBottom = page.BottomMargin;
             if (colHeader!=null)
                 info.PageWidth = (int)(colHeader.Width);
             else 
@@ -514,7 +514,7 @@ namespace Reporting
 
             // The header height excludes the colHeader table when that table sits in the title
             // band, because the table is emitted separately as ColumnHeader.
-            UploadData(info.Header, page.ReportTitle,colHeader, lst);
+            UploadData(info.Header, page.ReportTitle,colHeader, sectionTableNames);
             UploadData(info.ColumnHeader, colHeader);
             UploadData(info.GroupHeader, groupHeader);
             UploadData(info.Detail, detail);
@@ -522,7 +522,7 @@ namespace Reporting
             UploadData(info.ReportSummary, reportSum);
             // The footer comes from the report summary band, minus the reportSum table's height
             // when that table is inside it.
-            UploadData(info.Footer, page.ReportSummary,reportSum, lst);
+            UploadData(info.Footer, page.ReportSummary,reportSum, sectionTableNames);
 
             return info.ToJSON();
         }
@@ -530,7 +530,7 @@ namespace Reporting
         /// A null band leaves info at its defaults: height 0 and empty lists. Only the band's
         /// direct objects are read.
         /// </summary>
-        private void UploadData(HeaderInfo info, FastReport.BandBase band, FastReport.ComponentBase deductHeightControl,List<string> lst)
+        private void UploadData(HeaderInfo info, FastReport.BandBase band, FastReport.ComponentBase deductHeightControl,List<string> sectionTableNames)
         {
             if (band == null) return;
             info.Height = (int)band.Height;
@@ -542,22 +542,22 @@ namespace Reporting
             {
                 if (c is FastReport.Table.TableObject)
                 {
-                    TableInfo tablei = new TableInfo();
+                    TableInfo tableInfo = new TableInfo();
                     var table = c as FastReport.Table.TableObject;
-                    tablei.Width = (int)table.Width;
-                    tablei.Height = (int)table.Height;
-                    tablei.Top = (int)table.Top;
-                    tablei.Left = (int)table.Left;
-                    tablei.RowCount = table.RowCount;
-                    tablei.ColCount = table.ColumnCount;
+                    tableInfo.Width = (int)table.Width;
+                    tableInfo.Height = (int)table.Height;
+                    tableInfo.Top = (int)table.Top;
+                    tableInfo.Left = (int)table.Left;
+                    tableInfo.RowCount = table.RowCount;
+                    tableInfo.ColCount = table.ColumnCount;
                     int rowIndex = 0;
                     foreach (FastReport.Table.TableRow row in table.Rows)
                     {
                         RowInfo rowi = new RowInfo(rowIndex++);
                     }
-                    info.Tables.Add(tablei);
+                    info.Tables.Add(tableInfo);
                 }
-                else if (c is FastReport.PictureObject && !lst.Contains(c.Name))
+                else if (c is FastReport.PictureObject && !sectionTableNames.Contains(c.Name))
                 {
                     PictureInfo item = new PictureInfo();
                     var pic = c as FastReport.PictureObject;
@@ -569,7 +569,7 @@ namespace Reporting
                     item.Src = pic.Bookmark;
                     info.Pictures.Add(item);
                 }
-                else if (c is FastReport.TextObject && !lst.Contains(c.Name))
+                else if (c is FastReport.TextObject && !sectionTableNames.Contains(c.Name))
                 {
                     LabelInfo item = new LabelInfo();
                     FastReport.TextObject lbl = c as FastReport.TextObject;
@@ -632,7 +632,7 @@ namespace Reporting
             foreach (string key in dic.Keys)
             {
                 var val = dic[key];
-                string s = s = '"' + key + "\":";
+                string s = '"' + key + "\":";
                 if (val is string)
                 {
                     s += "\"" + val.ToString().Replace("\r\n", "<br>") + "\"";
@@ -660,9 +660,9 @@ namespace Reporting
                     s += "[" + (pretty ? Environment.NewLine : "");
                     var lst = val as List<TotalInfo>;
                     List<string> text = new List<string>();
-                    foreach (TotalInfo cell in lst)
+                    foreach (TotalInfo total in lst)
                     {
-                        text.Add(cell.ToJSON());
+                        text.Add(total.ToJSON());
                     }
                     s += implode(text) + (pretty ? Environment.NewLine : "") + "]";
                 }
@@ -690,9 +690,9 @@ namespace Reporting
                     s += "[" + (pretty ? Environment.NewLine : "");
                     var lst = val as List<LabelInfo>;
                     List<string> text = new List<string>();
-                    foreach (LabelInfo cell in lst)
+                    foreach (LabelInfo label in lst)
                     {
-                        text.Add(cell.ToJSON());
+                        text.Add(label.ToJSON());
                     }
                     s += implode(text) + (pretty ? Environment.NewLine : "") + "]";
                 }
@@ -701,9 +701,9 @@ namespace Reporting
                     s += "[" + (pretty ? Environment.NewLine : "");
                     var lst = val as List<TableInfo>;
                     List<string> text = new List<string>();
-                    foreach (TableInfo cell in lst)
+                    foreach (TableInfo table in lst)
                     {
-                        text.Add(cell.ToJSON());
+                        text.Add(table.ToJSON());
                     }
                     s += implode(text) + (pretty ? Environment.NewLine : "") + "]";
                 }
@@ -712,17 +712,16 @@ namespace Reporting
                     s += "[" + (pretty ? Environment.NewLine : "");
                     var lst = val as List<PictureInfo>;
                     List<string> text = new List<string>();
-                    foreach (PictureInfo cell in lst)
+                    foreach (PictureInfo picture in lst)
                     {
-                        text.Add(cell.ToJSON());
+                        text.Add(picture.ToJSON());
                     }
                     s += implode(text) + (pretty ? Environment.NewLine : "") + "]";
                 }
                 else s += val == null ? "" : val.ToString();
                 lstBuffer.Add(s);
             }
-            string str = "{" + (pretty ? Environment.NewLine : "") + implode(lstBuffer) + (pretty ? Environment.NewLine : "") + "}";
-            return str;
+            return "{" + (pretty ? Environment.NewLine : "") + implode(lstBuffer) + (pretty ? Environment.NewLine : "") + "}";
         }
 
         Hashtable GetAllObjects()
@@ -882,21 +881,21 @@ namespace Reporting
             {
                 if (s[index] == '[')
                 {
-                    int countinc = 0;
+                    int depth = 0;
                     int startIndex = index++;
                     while (index < s.Length)
                     {
-                        if (s[index] == '[') countinc++;
+                        if (s[index] == '[') depth++;
                         if (s[index] == ']')
                         {
-                            if (countinc == 0)
+                            if (depth == 0)
                             {
                                 string name = s.Substring(startIndex, index - startIndex + 1).Replace("@", "");
                                 lst.Add(name);
                                 text += "{{VAR" + (lst.Count - 1).ToString() + "}}";
                                 break;
                             }
-                            countinc--;
+                            depth--;
                         }
                         index++;
                     }
@@ -915,7 +914,7 @@ namespace Reporting
                 // The n-th expression takes the n-th entry of Formats. An expression without one
                 // gets GeneralFormat and is emitted as the bare formula.
                 var f = index < txt.Formats.Count ? txt.Formats[index] : new FastReport.Format.GeneralFormat();
-                string ff = "[formula]";
+                string wrapper = "[formula]";
                 if (f.Name == "Custom")
                 {
                     FastReport.Format.CustomFormat cus = (FastReport.Format.CustomFormat)f;
@@ -934,23 +933,23 @@ namespace Reporting
                         format = ReplaceString(format, "MM", "m", StringComparison.CurrentCulture);
                         format = ReplaceString(format, "HH", "H", StringComparison.CurrentCulture);
                         format = ReplaceString(format, "ss", "s", StringComparison.CurrentCulture);
-                        ff = "DateFormat([formula], '" + format + "')";
+                        wrapper = "DateFormat([formula], '" + format + "')";
                     }
                     else if (cus.Format.StartsWith("n"))
                     {
                         // For example, "n2" becomes "NumberFormat([formula],2)". SetFormat's n0,
                         // n1 and n2 buttons produce these patterns.
-                        ff = "NumberFormat([formula]," + cus.Format.Substring(1) + ")";
+                        wrapper = "NumberFormat([formula]," + cus.Format.Substring(1) + ")";
                     }
                 }
                 else if (f.Name == "Number")
                 {
                     FastReport.Format.NumberFormat num = (FastReport.Format.NumberFormat)f;
-                    ff = "NumberFormat([formula]," + (num).DecimalDigits.ToString() + ")";
+                    wrapper = "NumberFormat([formula]," + (num).DecimalDigits.ToString() + ")";
                 }
                 // The expression is substituted only after the wrapper is built, so brackets
                 // inside it are never rescanned.
-                result["VAR" + index.ToString()] = ff.Replace("[formula]", ConvertToPhpCode(lst[index]));
+                result["VAR" + index.ToString()] = wrapper.Replace("[formula]", ConvertToPhpCode(lst[index]));
                 index++;
             }
             return result;
@@ -1002,20 +1001,20 @@ namespace Reporting
                 {
                     if (line[index] == '[')
                     {
-                        int countinc = 0;
+                        int depth = 0;
                         int startIndex = index++;
                         while (index < line.Length)
                         {
-                            if (line[index] == '[') countinc++;
+                            if (line[index] == '[') depth++;
                             if (line[index] == ']')
                             {
-                                if (countinc == 0)
+                                if (depth == 0)
                                 {
                                     string name = line.Substring(startIndex, index - startIndex + 1);
                                     result += ConvertToPhpCode(name);
                                     break;
                                 }
-                                countinc--;
+                                depth--;
                             }
                             index++;
                         }
@@ -1088,8 +1087,7 @@ namespace Reporting
                         var p = cmd.Parameters.Add("@data", FirebirdSql.Data.FirebirdClient.FbDbType.Text);
                         // The template is always saved compact, so the static pretty flag is also
                         // left false.
-                        string text = GetTemplate(false, ID);
-                        p.Value = text;
+                        p.Value = GetTemplate(false, ID);
                         No1Lib.Sys.Config.Db.ExecSql(cmd);
                     }
                 }
@@ -1199,7 +1197,7 @@ namespace Reporting
             SetFormat("dd/MM");
         }
 
-        private void ddMMyyyyToolStripMenuItem_Click(object sender, EventArgs e)
+        private void tsbddMMyyyy_Click(object sender, EventArgs e)
         {
             SetFormat("dd/MM/yyyy");
         }
@@ -1283,7 +1281,7 @@ namespace Reporting
                 }
                 else if (obj is FastReport.DataBand)
                 {
-                    var t = GetTable(obj as FastReport.DataBand);
+                    var t = GetTable(obj);
                     if (t != null)
                     {
                         t.Name = "detail";
@@ -1293,7 +1291,7 @@ namespace Reporting
 
                 else if (obj is FastReport.GroupFooterBand)
                 {
-                    var t = GetTable(obj as FastReport.GroupFooterBand);
+                    var t = GetTable(obj);
                     if (t != null)
                     {
                         t.Name = "groupFooter";
@@ -1302,7 +1300,7 @@ namespace Reporting
                 }
                 else if (obj is FastReport.ReportSummaryBand)
                 {
-                    var t = GetTable(obj as FastReport.ReportSummaryBand);
+                    var t = GetTable(obj);
                     if (t != null)
                     {
                         t.Name = "reportSum";
