@@ -129,7 +129,7 @@ namespace Reporting.Tests
         }
     }
 
-    /// <summary>Jobs 9, 10 and 11: user queries, the SendData commands, About.</summary>
+    /// <summary>User queries, the SendData commands and About.</summary>
     public class CommandTests
     {
         private const ShowDialogMode Modal = ShowDialogMode.Modal;

@@ -12,7 +12,7 @@ using Xunit;
 
 namespace Reporting.Tests
 {
-    /// <summary>Job 5 (the report designer) and job 6 (the report add/edit form), with their rules.</summary>
+    /// <summary>The report designer and the report add/edit form, with their rules.</summary>
     public class DesignerTests
     {
         private const string Sql = "SELECT CAST('A' AS VARCHAR(5)) AS NHOMHANG, CAST('But' AS VARCHAR(20)) AS TENHANG, 2 AS SOLUONG"

@@ -7,7 +7,7 @@ using Xunit;
 
 namespace Reporting.Tests
 {
-    /// <summary>Job 1 and 2: what Connect adds to the host, and the user-query table.</summary>
+    /// <summary>What Connect adds to the host, and the user-query table.</summary>
     public class PluginTests
     {
         [Fact]
